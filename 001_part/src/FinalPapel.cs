@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class FinalPapel : MonoBehaviour {
+	
+	bool stop = false;
+	
+	public FinalPapel()
+	{
+	}
+
+	void Update()
+	{
+		
+		if(!stop)
+		{
+			this.gameObject.GetComponent<SpriteText>().Text 
+				= ResultadosPontos.Instance().finalPapel.ToString();
+		}
+	}
+
+
+	public void UpdateFromPapel(float newValue)
+	{
+		ResultadosPontos.Instance().finalPapel = (int)newValue;
+	}
+	
+	public void SkipAll(int resultadoFinal)
+	{
+		this.stop = true;
+		this.gameObject.GetComponent<SpriteText>().Text = resultadoFinal.ToString();
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class FrotaComemora : MonoBehaviour {
+
+	bool idleFinalAtivo;
+	
+	public FrotaComemora()
+	{
+	}
+
+	void Start () {
+		
+		idleFinalAtivo = false;
+
+		if(Save.Instance().LoadSave() == Save.Instance().LoadDistanciaSavePopUp())
+		{
+			animation.Play("Comemora");
+		}
+	}
+	
+	void Update () {
+		
+		if(!this.animation.isPlaying && !this.idleFinalAtivo)
+		{
+			animation.Play("IdleFinal");
+			this.idleFinalAtivo = true;
+		}
+	}
+}

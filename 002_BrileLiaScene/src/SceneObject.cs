@@ -1,0 +1,716 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace BrileLia.Scene
+{
+    /// <summary>
+    /// Scene component holding a prototype id, a place in a saved parent-child hierarchy and ten
+    /// free-text arguments. It carries its own minimal XML reader for level data.
+    /// </summary>
+    public class SceneObject : MonoBehaviour
+    {
+        #region Xml
+
+        private class XMLFile
+        {
+            public SceneObject.XMLNode mainNode;
+
+            private List<SceneObject.XMLNode> nodes;
+
+            public int nodeCount
+            {
+                get
+                {
+                    return (this.mainNode == null) ? 0 : this.mainNode.nodeCount;
+                }
+            }
+
+            public SceneObject.XMLNodeList this[string name]
+            {
+                get
+                {
+                    // Read stores names uppercased, so lookups ignore case.
+                    name = name.ToUpper();
+                    SceneObject.XMLNodeList xMLNodeList = null;
+                    // Only Read sets nodes, so a file made with the constructor alone returns null
+                    // here. After Read, a name with no match gives an empty list. Only direct
+                    // children of mainNode are searched.
+                    if (this.nodes != null)
+                    {
+                        xMLNodeList = new SceneObject.XMLNodeList();
+                        for (int i = 0; i < this.nodeCount; i++)
+                        {
+                            SceneObject.XMLNode nodeAt = this.mainNode.GetNodeAt(i);
+                            if (nodeAt.Name == name)
+                            {
+                                xMLNodeList.Add(nodeAt);
+                            }
+                        }
+                    }
+                    return xMLNodeList;
+                }
+            }
+
+            public XMLFile()
+            {
+                this.mainNode = new SceneObject.XMLNode();
+            }
+
+            public static SceneObject.XMLFile Read(string xmlString)
+            {
+                SceneObject.XMLFile xMLFile = new SceneObject.XMLFile();
+                // This only tells the indexer that Read ran; nothing is ever added to it.
+                xMLFile.nodes = new List<SceneObject.XMLNode>();
+                List<SceneObject.XMLNode> list = new List<SceneObject.XMLNode>();
+                list.Add(xMLFile.mainNode);
+                // The depth stack holds mainNode at depth 0 plus 100 slots. Elements nested more
+                // than 100 levels below the root index past the end and throw.
+                for (int i = 0; i < 100; i++)
+                {
+                    list.Add(null);
+                }
+                // Depth of the current element. The root element's opening tag brings this to 0
+                // and the root is never stored. Its children, at depth 1, attach to mainNode, so
+                // mainNode stands in for the root.
+                int num = -1;
+                SceneObject.XMLFile.TinyXmlReader tinyXmlReader = new SceneObject.XMLFile.TinyXmlReader(xmlString);
+                while (tinyXmlReader.Read())
+                {
+                    if (tinyXmlReader.isOpeningTag)
+                    {
+                        string text = tinyXmlReader.tagName.ToUpper();
+                        // The declaration is read as an opening tag but is never closed, so it
+                        // must not change the depth.
+                        if (text != "?XML")
+                        {
+                            num++;
+                        }
+                    }
+                    if (num >= 1)
+                    {
+                        if (tinyXmlReader.isOpeningTag)
+                        {
+                            list[num] = new SceneObject.XMLNode();
+                            list[num].Name = tinyXmlReader.tagName.ToUpper();
+                            list[num].Value = tinyXmlReader.content;
+                        }
+                        // A node joins its parent only when a closing tag is read, so siblings are
+                        // added in closing order. The closing tag's name is not compared with the
+                        // open element. A tag with no separate closing tag, such as "<a />", stays
+                        // open and deepens everything read after it.
+                        if (!tinyXmlReader.isOpeningTag)
+                        {
+                            list[num - 1].AddNode(list[num]);
+                        }
+                    }
+                    if (!tinyXmlReader.isOpeningTag)
+                    {
+                        num--;
+                    }
+                }
+                return xMLFile;
+            }
+
+            /// <summary>
+            /// Forward-only scanner that never parses attributes. A tag name stops at the first
+            /// space or '&gt;'. Content is the trimmed text from '&gt;' to the next '&lt;'.
+            /// </summary>
+            private class TinyXmlReader
+            {
+                private string xmlString = string.Empty;
+
+                private int idx;
+
+                public string tagName = string.Empty;
+
+                public string content = string.Empty;
+
+                public bool isOpeningTag;
+
+                public TinyXmlReader(string newXmlString)
+                {
+                    this.xmlString = newXmlString;
+                }
+
+                private int IndexOf(char _c, int _i)
+                {
+                    for (int i = _i; i < this.xmlString.Length; i++)
+                    {
+                        if (this.xmlString[i] == _c)
+                        {
+                            return i;
+                        }
+                    }
+                    return -1;
+                }
+
+                public bool Read()
+                {
+                    // Once no '<' remains, idx is -1 and later calls return false without
+                    // searching.
+                    if (this.idx > -1)
+                    {
+                        this.idx = this.xmlString.IndexOf("<", this.idx);
+                    }
+                    if (this.idx == -1)
+                    {
+                        return false;
+                    }
+                    this.idx++;
+                    int num = this.IndexOf('>', this.idx);
+                    int num2 = this.IndexOf(' ', this.idx);
+                    if (num2 == -1 || num < num2)
+                    {
+                        num2 = num;
+                    }
+                    if (num == -1)
+                    {
+                        return false;
+                    }
+                    // For "<pos x=1>" the name is "pos"; for "<pos>" it runs up to '>'.
+                    this.tagName = this.xmlString.Substring(this.idx, num2 - this.idx);
+                    // idx now sits on '>', which the content substring below skips.
+                    this.idx = num;
+                    if (this.tagName.StartsWith("/"))
+                    {
+                        this.isOpeningTag = false;
+                        this.tagName = this.tagName.Remove(0, 1);
+                    }
+                    else
+                    {
+                        this.isOpeningTag = true;
+                    }
+                    if (this.isOpeningTag)
+                    {
+                        int num3 = this.xmlString.IndexOf("<", this.idx);
+                        // An opening tag with no '<' after it ends reading, so that tag is never
+                        // reported.
+                        if (num3 == -1)
+                        {
+                            return false;
+                        }
+                        this.content = this.xmlString.Substring(this.idx + 1, num3 - this.idx - 1);
+                        this.content = this.content.Trim();
+                    }
+                    return true;
+                }
+
+                /// <summary>
+                /// Also returns false on a closing tag equal to endingTag, compared
+                /// case-sensitively and without the '/'. That tag is still consumed.
+                /// </summary>
+                public bool Read(string endingTag)
+                {
+                    bool result = this.Read();
+                    if (this.tagName == endingTag && !this.isOpeningTag)
+                    {
+                        result = false;
+                    }
+                    return result;
+                }
+            }
+        }
+
+        public class XMLNode
+        {
+            public string Name = string.Empty;
+
+            public string Value = string.Empty;
+
+            private List<SceneObject.XMLNode> _nodes;
+
+            private List<SceneObject.XMLNode> nodes
+            {
+                get
+                {
+                    if (this._nodes == null)
+                    {
+                        this._nodes = new List<SceneObject.XMLNode>();
+                    }
+                    return this._nodes;
+                }
+            }
+
+            public int nodeCount
+            {
+                get
+                {
+                    return this.nodes.Count;
+                }
+            }
+
+            public int iValue
+            {
+                get
+                {
+                    // Throws on empty or non-numeric text; float.Parse below follows the current
+                    // culture.
+                    return int.Parse(this.Value);
+                }
+            }
+
+            public float fValue
+            {
+                get
+                {
+                    return float.Parse(this.Value);
+                }
+            }
+
+            public bool bValue
+            {
+                get
+                {
+                    string text = this.Value.ToUpper();
+                    // Only empty, "false" in any case, and "0" are false. Anything else, such as
+                    // "no", is true.
+                    if (text == string.Empty || text == "FALSE" || text == "0")
+                    {
+                        return false;
+                    }
+                    return true;
+                }
+            }
+
+            public bool HasValue
+            {
+                get
+                {
+                    // True for any leaf, whatever its Value, even an empty one.
+                    return this.nodes.Count == 0;
+                }
+            }
+
+            public SceneObject.XMLNodeList this[string name]
+            {
+                get
+                {
+                    name = name.ToUpper();
+                    SceneObject.XMLNodeList xMLNodeList = new SceneObject.XMLNodeList();
+                    for (int i = 0; i < this.nodes.Count; i++)
+                    {
+                        if (this.nodes[i].Name == name)
+                        {
+                            xMLNodeList.Add(this.nodes[i]);
+                        }
+                    }
+                    if (xMLNodeList.nodeCount > 0)
+                    {
+                        return xMLNodeList;
+                    }
+                    // Returns null rather than an empty list when nothing matches, unlike
+                    // XMLFile's indexer.
+                    return null;
+                }
+            }
+
+            public void AddNode(SceneObject.XMLNode node)
+            {
+                this.nodes.Add(node);
+            }
+
+            public SceneObject.XMLNode GetNodeAt(int index)
+            {
+                // A negative index passes this check and throws; only indexes at or past the end
+                // give null.
+                if (this.nodes.Count > index)
+                {
+                    return this.nodes[index];
+                }
+                return null;
+            }
+        }
+
+        public class XMLNodeList
+        {
+            private List<SceneObject.XMLNode> _list;
+
+            private List<SceneObject.XMLNode> list
+            {
+                get
+                {
+                    if (this._list == null)
+                    {
+                        this._list = new List<SceneObject.XMLNode>();
+                    }
+                    return this._list;
+                }
+            }
+
+            public string Name
+            {
+                get
+                {
+                    if (this.list.Count <= 0)
+                    {
+                        return null;
+                    }
+                    return this.list[0].Name;
+                }
+            }
+
+            public string Value
+            {
+                get
+                {
+                    if (this.list.Count <= 0)
+                    {
+                        return null;
+                    }
+                    return this.list[0].Value;
+                }
+            }
+
+            public int iValue
+            {
+                get
+                {
+                    if (this.list.Count <= 0)
+                    {
+                        // An empty list gives 0, but a first node with non-numeric text still
+                        // throws.
+                        return 0;
+                    }
+                    return this.list[0].iValue;
+                }
+            }
+
+            public float fValue
+            {
+                get
+                {
+                    if (this.list.Count <= 0)
+                    {
+                        return 0f;
+                    }
+                    return this.list[0].fValue;
+                }
+            }
+
+            public bool bValue
+            {
+                get
+                {
+                    return this.list.Count > 0 && this.list[0].bValue;
+                }
+            }
+
+            public bool HasValue
+            {
+                get
+                {
+                    return this.list.Count > 0 && this.list[0].HasValue;
+                }
+            }
+
+            public int nodeCount
+            {
+                get
+                {
+                    return this.list.Count;
+                }
+            }
+
+            public SceneObject.XMLNode this[int index]
+            {
+                get
+                {
+                    if (this.list.Count > index)
+                    {
+                        return this.list[index];
+                    }
+                    return null;
+                }
+            }
+
+            public SceneObject.XMLNodeList this[string name]
+            {
+                get
+                {
+                    // Only the first node's children are searched.
+                    if (this.list.Count > 0)
+                    {
+                        return this.list[0][name];
+                    }
+                    return null;
+                }
+            }
+
+            public void Add(SceneObject.XMLNode node)
+            {
+                this.list.Add(node);
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Matched against prototype ids by InstantiateObject.
+        /// </summary>
+        public int id = -1;
+
+        /// <summary>
+        /// -1 until assigned. A parent of -1 marks no parent; SetHierarchyID resets it to that.
+        /// </summary>
+        private int hierarchyId = -1;
+
+        private int hierarchyParent = -1;
+
+        public string argument0 = string.Empty;
+
+        public string argument1 = string.Empty;
+
+        public string argument2 = string.Empty;
+
+        public string argument3 = string.Empty;
+
+        public string argument4 = string.Empty;
+
+        public string argument5 = string.Empty;
+
+        public string argument6 = string.Empty;
+
+        public string argument7 = string.Empty;
+
+        public string argument8 = string.Empty;
+
+        public string argument9 = string.Empty;
+
+        public static List<SceneObject> GetAllEditorObjectInScene()
+        {
+			var objects = new List<BrileLia.Scene.SceneObject>();
+
+			// FindObjectsOfType returns only active objects in loaded scenes.
+			foreach(var obj in GameObject.FindObjectsOfType(typeof(SceneObject)) )
+			{
+				objects.Add((SceneObject)obj);
+			}
+
+            return objects;
+        }
+
+        public static List<SceneObject> GetAllEditorObjectInAssets()
+        {
+            List<SceneObject> list = SceneObject.GetAllEditorObjectInScene();
+            List<SceneObject> list2 = new List<SceneObject>();
+            Object[] array = Resources.LoadAll(string.Empty);
+            for (int i = 0; i < array.Length; i++)
+            {
+                // Assets that are not GameObjects fail the cast and are skipped by the empty
+                // catch.
+                try
+                {
+                    GameObject gameObject = (GameObject)array[i];
+                    
+                    
+                    if (gameObject != null)
+                    {
+                        // Prefabs without this component give null, so the result can hold null
+                        // entries; InstantiateObject skips them.
+                        SceneObject component = gameObject.GetComponent<SceneObject>();
+
+                        if (!list.Contains(component))
+                        {
+                            list2.Add(component);
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+            return list2;
+        }
+
+        public static string GetObjectAssetPath(SceneObject obj)
+        {
+            return string.Empty;
+        }
+
+        public static GameObject LoadLevel(TextAsset txt, bool useSavedScale)
+        {
+            return LoadLevel(txt, useSavedScale, string.Empty);
+        }
+
+        public static GameObject LoadLevel(TextAsset txt, bool useSavedScale, string returnObjectName)
+        {
+            return null;
+        }
+
+        private static SceneObject GetObjectWithHierarchyID(List<SceneObject> list, int id)
+        {
+            for (int i = 0; i < list.Count; i++)
+            {
+                // First match wins. Every object never given a hierarchy id shares -1.
+                if (list[i].GetHierarcyID() == id)
+                {
+                    return list[i];
+                }
+            }
+            return null;
+        }
+
+        private static Vector3 ParseVector3(string str)
+        {
+            Vector3 zero = Vector3.zero;
+            // Needs at least three comma-separated numbers. Empty parts are dropped and extras
+            // ignored, e.g. "1.5,,0,-2,9" gives (1.5, 0, -2). A number written with a decimal
+            // comma splits into extra parts.
+            string[] array = str.Split(new string[]
+            {
+                ","
+            }, System.StringSplitOptions.RemoveEmptyEntries);
+            zero.x = float.Parse(array[0]);
+            zero.y = float.Parse(array[1]);
+            zero.z = float.Parse(array[2]);
+            return zero;
+        }
+
+        private static SceneObject InstantiateObject(List<SceneObject> assetObjects, int id, string name, Vector3 position, Vector3 rotation, Vector3 scale, int hierarchy, int parent, string arg0, string arg1, string arg2, string arg3, string arg4, string arg5, string arg6, string arg7, string arg8, string arg9, bool useSavedScale)
+        {
+            SceneObject sceneObject = null;
+            // The first asset with a matching id wins; later duplicates are never used.
+            foreach (SceneObject sceneObject2 in assetObjects)
+            {
+                if (sceneObject2 != null && sceneObject2.id == id)
+                {
+                    sceneObject = sceneObject2;
+                    break;
+                }
+            }
+
+            if (sceneObject != null)
+            {
+                var obj = GameObject.Instantiate(sceneObject.gameObject) as GameObject;
+                obj.name = name;
+
+                obj.transform.position = position;
+                obj.transform.eulerAngles = rotation;
+
+                // Otherwise the prototype's scale is kept. GetSaveInfo writes lossyScale, which
+                // equals localScale only when no parent is scaled.
+                if (useSavedScale)
+                {
+                    obj.transform.localScale = scale;
+                }
+                SceneObject c = obj.GetComponent<SceneObject>();
+                c.id = id;
+                c.hierarchyId = hierarchy;
+                c.hierarchyParent = parent;
+                c.argument0 = arg0;
+                c.argument1 = arg1;
+                c.argument2 = arg2;
+                c.argument3 = arg3;
+                c.argument4 = arg4;
+                c.argument5 = arg5;
+                c.argument6 = arg6;
+                c.argument7 = arg7;
+                c.argument8 = arg8;
+                c.argument9 = arg9;
+                return c;
+            }
+            UnityEngine.Debug.LogError("Nao achou objeto com id " + id);
+            return null;
+        }
+
+        public int GetHierarcyID()
+        {
+            return this.hierarchyId;
+        }
+
+        public void SetHierarchyID(int id)
+        {
+            this.hierarchyId = id;
+            // Setting the id clears the parent, so call SetHierarchyParentID after this.
+            this.hierarchyParent = -1;
+        }
+
+        public void SetHierarchyParentID(int id)
+        {
+            this.hierarchyParent = id;
+        }
+
+        /// <summary>
+        /// Builds one four-space-indented &lt;object&gt; fragment with no trailing newline.
+        /// Arguments go in unescaped, so they must not contain '"' or '&lt;'. Position is world
+        /// space, rotation uses eulerAngles, and scale is lossyScale. Each is written as
+        /// comma-joined components in the current culture, the form ParseVector3 reads.
+        /// </summary>
+        public string GetSaveInfo()
+        {
+            string text = string.Empty;
+            int num = this.id;
+            string text2 = text;
+            text = string.Concat(new object[]
+            {
+                text2,
+                "    <object id=\"",
+                num,
+                "\" name=\"",
+                base.gameObject.name,
+                "\" >\n"
+            });
+            text2 = text;
+            text = string.Concat(new object[]
+            {
+                text2,
+                "        <hierarchy id=\"",
+                this.hierarchyId,
+                "\" parent=\"",
+                this.hierarchyParent,
+                "\" />\n"
+            });
+            text += "        <args ";
+            text = text + "arg0=\"" + this.argument0 + "\" ";
+            text = text + "arg1=\"" + this.argument1 + "\" ";
+            text = text + "arg2=\"" + this.argument2 + "\" ";
+            text = text + "arg3=\"" + this.argument3 + "\" ";
+            text = text + "arg4=\"" + this.argument4 + "\" ";
+            text = text + "arg5=\"" + this.argument5 + "\" ";
+            text = text + "arg6=\"" + this.argument6 + "\" ";
+            text = text + "arg7=\"" + this.argument7 + "\" ";
+            text = text + "arg8=\"" + this.argument8 + "\" ";
+            text = text + "arg9=\"" + this.argument9 + "\" ";
+            text += "/>\n";
+            text += "        <transform ";
+            text2 = text;
+            text = string.Concat(new object[]
+            {
+                text2,
+                "position=\"",
+                base.transform.position.x,
+                ",",
+                base.transform.position.y,
+                ",",
+                base.transform.position.z,
+                "\" "
+            });
+            text2 = text;
+            text = string.Concat(new object[]
+            {
+                text2,
+                "rotation=\"",
+                base.transform.eulerAngles.x,
+                ",",
+                base.transform.eulerAngles.y,
+                ",",
+                base.transform.eulerAngles.z,
+                "\" "
+            });
+            text2 = text;
+            text = string.Concat(new object[]
+            {
+                text2,
+                "scale=\"",
+                base.transform.lossyScale.x,
+                ",",
+                base.transform.lossyScale.y,
+                ",",
+                base.transform.lossyScale.z,
+                "\" "
+            });
+            text += "/>\n";
+            return text + "    </object>";
+        }
+    }
+}
