@@ -48,6 +48,23 @@ public class CollidersManager : MonoBehaviour
 
     public void AddAllChilds(GameObject go)
     {
+        colliders.AddRange(go.GetComponentsInChildren<Collider>(true));
+    }
+
+    /// <summary>
+    /// With d the character's z less the collider's z, a collider is enabled while d is within
+    /// DISTANCIA_MINIMA either way, and drawn from DISTANCIA_MAXIMA_INVISIVEL_NEG (ahead) to
+    /// DISTANCIA_MINIMA_INVISIVEL_POS (behind).
+    /// </summary>
+    void Update()
+    {
+        RemoveNulls();
+        float z = InGameScene.Instance().personagem.transform.position.z;
+        for (int i = 0; i < colliders.Count; i++) {
+            float d = z - colliders[i].transform.position.z;
+            SetEnable(colliders[i], d > -DISTANCIA_MINIMA && d < DISTANCIA_MINIMA);
+            SetVisible(colliders[i], d > DISTANCIA_MAXIMA_INVISIVEL_NEG && d < DISTANCIA_MINIMA_INVISIVEL_POS);
+        }
     }
 
     public void RemoveNulls()

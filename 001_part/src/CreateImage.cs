@@ -1,5 +1,5 @@
 using UnityEngine;
-using ElroBex.Sprite;
+using LanlaTec;
 
 /// <summary>
 /// Adds a sprite built from imageBytes when the object wakes.
@@ -23,7 +23,7 @@ public class CreateImage : MonoBehaviour {
 			return;
 		}
 
-		ElroBex.Sprite.Sprite sp = gameObject.AddComponent<ElroBex.Sprite.Sprite>();
+		SplashScreenSprite sp = gameObject.AddComponent<SplashScreenSprite>();
 		
 		sp.transform.localScale = scale;
 		sp.transform.localEulerAngles = rotation;

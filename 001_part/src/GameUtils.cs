@@ -6,6 +6,11 @@ using UnityEngine;
 
 public class GameUtils
 {
+    /// <summary>
+    /// Which of SoundManager's clip lists a sound is looked up in.
+    /// </summary>
+    public enum SOUND_TYPE { MUSIC, SFX }
+
     public class VariableData
     {
         public object varValue;

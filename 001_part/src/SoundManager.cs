@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameUtils;
+using static GameUtils;
 
 /// <summary>
 /// Shared audio player kept across scene loads; music goes through one looping channel, effects

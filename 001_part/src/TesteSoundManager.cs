@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameUtils;
+using static GameUtils;
 
 /// <summary>
 /// Test panel: A stops everything, S plays one effect, and two scrolling button lists play each

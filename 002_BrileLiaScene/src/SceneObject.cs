@@ -532,9 +532,54 @@ namespace BrileLia.Scene
             return LoadLevel(txt, useSavedScale, string.Empty);
         }
 
+        /// <summary>
+        /// Loads the object elements that GetSaveInfo wrote, inside any root element. Objects with
+        /// a parent id go under that parent, the rest under a new object named after the asset,
+        /// which is returned unless returnObjectName asks for one loaded object.
+        /// </summary>
         public static GameObject LoadLevel(TextAsset txt, bool useSavedScale, string returnObjectName)
         {
-            return null;
+            // The private XML reader drops attributes, so the level is read with System.Xml.
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.LoadXml(txt.text);
+            List<SceneObject> assetObjects = SceneObject.GetAllEditorObjectInAssets();
+            List<SceneObject> loaded = new List<SceneObject>();
+            foreach (System.Xml.XmlElement e in doc.GetElementsByTagName("object"))
+            {
+                System.Xml.XmlElement h = e["hierarchy"];
+                System.Xml.XmlElement a = e["args"];
+                System.Xml.XmlElement t = e["transform"];
+                SceneObject sceneObject = InstantiateObject(assetObjects, int.Parse(e.GetAttribute("id")), e.GetAttribute("name"),
+                    ParseVector3(t.GetAttribute("position")), ParseVector3(t.GetAttribute("rotation")), ParseVector3(t.GetAttribute("scale")),
+                    int.Parse(h.GetAttribute("id")), int.Parse(h.GetAttribute("parent")),
+                    a.GetAttribute("arg0"), a.GetAttribute("arg1"), a.GetAttribute("arg2"), a.GetAttribute("arg3"), a.GetAttribute("arg4"),
+                    a.GetAttribute("arg5"), a.GetAttribute("arg6"), a.GetAttribute("arg7"), a.GetAttribute("arg8"), a.GetAttribute("arg9"),
+                    useSavedScale);
+                if (sceneObject != null)
+                {
+                    loaded.Add(sceneObject);
+                }
+            }
+
+            GameObject root = new GameObject(txt.name);
+            foreach (SceneObject sceneObject in loaded)
+            {
+                SceneObject parent = sceneObject.hierarchyParent == -1 ? null : GetObjectWithHierarchyID(loaded, sceneObject.hierarchyParent);
+                sceneObject.transform.parent = parent != null ? parent.transform : root.transform;
+            }
+
+            if (returnObjectName != string.Empty)
+            {
+                foreach (SceneObject sceneObject in loaded)
+                {
+                    if (sceneObject.gameObject.name == returnObjectName)
+                    {
+                        return sceneObject.gameObject;
+                    }
+                }
+                return null;
+            }
+            return root;
         }
 
         private static SceneObject GetObjectWithHierarchyID(List<SceneObject> list, int id)

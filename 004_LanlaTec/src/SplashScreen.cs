@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using LanlaTec;
+using SplashScreeniTween = iTween;
 
 namespace LanlaTec
 {

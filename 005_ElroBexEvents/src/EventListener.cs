@@ -3,12 +3,12 @@ using UnityEngine;
 
 namespace ElroBex.Events
 {
-public class EventBase
+public class ReloadEvent
 {
     private string _type;
     public EventListener target;
 
-    public EventBase( string type )
+    public ReloadEvent( string type )
     {
         _type = type;
         target = null;
@@ -31,7 +31,7 @@ public class ListenerPair
     }
 }
 
-public delegate void EventFunction( EventBase e );
+public delegate void EventFunction( ReloadEvent e );
 
 public class EventListener : MonoBehaviour
 {
@@ -62,12 +62,12 @@ public class EventListener : MonoBehaviour
         }
     }
 
-    public void DispatchEvent( EventBase e )
+    public void DispatchEvent( ReloadEvent e )
     {
         DispatchEvent( e , false );
     }
 
-    public void DispatchEvent( EventBase e , bool onlyOneReceiver )
+    public void DispatchEvent( ReloadEvent e , bool onlyOneReceiver )
     {
         if( listenerPairList == null || listenerPairList.Count <= 0 )
         {

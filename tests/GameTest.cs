@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a fresh engine, as a new run of the game would, and builds the objects
+/// its scene would hold.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly List<AudioSource> played = new List<AudioSource>();
+
+    static GameTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "game-tests-prefs-" + Environment.ProcessId + ".txt"));
+        Environment.SetEnvironmentVariable(WWW.HostSetting, null);
+    }
+
+    protected GameTest()
+    {
+        Host.Reset();
+        Host.SoundPlayed = s => played.Add(s);
+        UnityEngine.Random.seed = 7;
+        SetStatic(typeof(Loading), "firstTime", true);
+        SetStatic(typeof(HowToPlay), "hasShown", false);
+    }
+
+    public void Dispose() { Host.Reset(); }
+
+    protected static void SetStatic(Type type, string field, object value)
+    {
+        type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
+    }
+
+    protected static T Get<T>(object obj, string field)
+    {
+        for (Type t = obj.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f != null) return (T)f.GetValue(obj);
+        }
+        throw new ArgumentException(field);
+    }
+
+    protected List<string> Played(float volume) { return played.Where(s => s.volume == volume).Select(s => s.clip.name).ToList(); }
+
+    /// <summary>Builds the objects into a scene and loads it, so they wake after all are made.</summary>
+    protected static void Scene(Action build)
+    {
+        Host.Scene("Test", build);
+        Host.Load("Test");
+    }
+
+    protected static GameObject MainCamera()
+    {
+        GameObject cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        return cam;
+    }
+
+    protected static GameObject Box(string name, Vector3 position)
+    {
+        GameObject go = new GameObject(name);
+        go.AddComponent<BoxCollider>();
+        go.AddComponent<MeshRenderer>();
+        go.transform.position = position;
+        return go;
+    }
+
+    protected static T With<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+
+    protected static SpriteText Text(string name) { return With<SpriteText>(name); }
+
+    /// <summary>The SoundManager prefab in Resources, holding a clip for each of SoundList's names.</summary>
+    protected static void SoundManagerPrefab()
+    {
+        Func<Type, List<string>> names = t => GameUtils.GetAllVars(t).SelectMany(v => v.varValue is string[] ? (string[])v.varValue : new[] { v.varValue.ToString() }).Distinct().ToList();
+        List<AudioClip> music = names(typeof(SoundList.MUSIC)).Select(n => AudioClip.Create(n, 44100 * 60, 2, 44100, false)).ToList();
+        List<AudioClip> sfx = names(typeof(SoundList.SFX)).Select(n => AudioClip.Create(n, 44100, 1, 44100, false)).ToList();
+        Host.Prefab("SoundManager", go =>
+        {
+            SoundManager manager = go.AddComponent<SoundManager>();
+            manager.music = music;
+            manager.sfx = sfx.Concat(music).ToList();
+        });
+    }
+
+    /// <summary>Makes the sound manager from the prefab, as Loading does on the first launch.</summary>
+    protected static SoundManager Sounds()
+    {
+        if (Resources.Load("SoundManager") == null) SoundManagerPrefab();
+        UnityEngine.Object.Instantiate(Resources.Load("SoundManager"));
+        return SoundManager.Instance();
+    }
+
+    /// <summary>Presses and releases the mouse over the object, as a finger tap would.</summary>
+    protected static void Tap(GameObject target)
+    {
+        Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
+        Host.Mouse(true, p);
+        Host.Step();
+        Host.Mouse(false, p);
+        Host.Step();
+    }
+
+    /// <summary>Steps frames until the condition holds, letting real time pass for the network.</summary>
+    protected static bool StepUntil(Func<bool> condition, float seconds = 5)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (DateTime.Now < end)
+        {
+            Host.Step();
+            if (condition()) return true;
+            System.Threading.Thread.Sleep(5);
+        }
+        return false;
+    }
+}
