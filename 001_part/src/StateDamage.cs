@@ -69,7 +69,7 @@ public class StateDamage : MyBaseState
         h["x"] = 0.225f;
         h["y"] = 0.225f;
         h["z"] = 0.225f;
-        h["easetipe"] = iTween.EaseType.easeInOutBounce;
+        h["easetype"] = iTween.EaseType.easeInOutBounce;
         h["time"] = 0.5f;
 
         iTween.ScaleTo (personagem.estrela, h);
@@ -77,7 +77,7 @@ public class StateDamage : MyBaseState
         Hashtable h2 = new Hashtable ();
         h2["y"] = 1000f;
         h2["time"] = 10f;
-        h2["easetipe"] = iTween.EaseType.linear;
+        h2["easetype"] = iTween.EaseType.linear;
         iTween.RotateTo(personagem.estrela,h2);
 
         chamouAd = false;
