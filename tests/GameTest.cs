@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Host.Reset();
         Host.SoundPlayed = s => played.Add(s);
         UnityEngine.Random.seed = 7;
