@@ -235,6 +235,8 @@ namespace UnityEngine
         /// <summary>Keeps the world position, rotation and scale, as setting parent does in Unity.</summary>
         public void SetParent(Transform p)
         {
+            for (Transform t = p; t != null; t = t._parent)
+                if (t == this) { Debug.LogError("A transform can't be its own parent or its child's child: " + name); return; }
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             if (_parent != null) _parent.children.Remove(this);
