@@ -92,11 +92,11 @@ public abstract class GameTest : IDisposable
         });
     }
 
-    /// <summary>Makes the sound manager from the prefab, as Loading does on the first launch.</summary>
+    /// <summary>Makes the sound manager from the prefab once, as Loading does on the first launch.</summary>
     protected static SoundManager Sounds()
     {
         if (Resources.Load("SoundManager") == null) SoundManagerPrefab();
-        UnityEngine.Object.Instantiate(Resources.Load("SoundManager"));
+        if (GameObject.Find("SoundManager(Clone)") == null) UnityEngine.Object.Instantiate(Resources.Load("SoundManager"));
         return SoundManager.Instance();
     }
 
