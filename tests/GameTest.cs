@@ -14,6 +14,7 @@ using UnityEngine;
 public abstract class GameTest : IDisposable
 {
     protected readonly List<AudioSource> played = new List<AudioSource>();
+    readonly List<KeyValuePair<string, float>> heard = new List<KeyValuePair<string, float>>();
 
     static GameTest()
     {
@@ -25,7 +26,7 @@ public abstract class GameTest : IDisposable
     {
         System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
         Host.Reset();
-        Host.SoundPlayed = s => played.Add(s);
+        Host.SoundPlayed = s => { played.Add(s); heard.Add(new KeyValuePair<string, float>(s.clip.name, s.volume)); };
         UnityEngine.Random.seed = 7;
         SetStatic(typeof(Loading), "firstTime", true);
         SetStatic(typeof(HowToPlay), "hasShown", false);
@@ -48,7 +49,8 @@ public abstract class GameTest : IDisposable
         throw new ArgumentException(field);
     }
 
-    protected List<string> Played(float volume) { return played.Where(s => s.volume == volume).Select(s => s.clip.name).ToList(); }
+    /// <summary>The sounds that began at this volume.</summary>
+    protected List<string> Played(float volume) { return heard.Where(s => s.Value == volume).Select(s => s.Key).ToList(); }
 
     /// <summary>Builds the objects into a scene and loads it, so they wake after all are made.</summary>
     protected static void Scene(Action build)
@@ -98,6 +100,17 @@ public abstract class GameTest : IDisposable
         if (Resources.Load("SoundManager") == null) SoundManagerPrefab();
         if (GameObject.Find("SoundManager(Clone)") == null) UnityEngine.Object.Instantiate(Resources.Load("SoundManager"));
         return SoundManager.Instance();
+    }
+
+    /// <summary>The MaterialsForChange prefab in Resources, with six costumes and the pixel one.</summary>
+    protected static void MaterialsPrefab()
+    {
+        Host.Prefab("MaterialsForChange", go =>
+        {
+            MaterialsForChange m = go.AddComponent<MaterialsForChange>();
+            m.materials = Enumerable.Range(0, 6).Select(i => new Material(Shader.Find("Diffuse")) { name = "m" + i }).ToArray();
+            m.secretMaterial = new Material(Shader.Find("Diffuse")) { name = "pixel" };
+        });
     }
 
     /// <summary>Presses and releases the mouse over the object, as a finger tap would.</summary>

@@ -5,16 +5,6 @@ using Xunit;
 
 public class OutfitTests : GameTest
 {
-    static void MaterialsPrefab()
-    {
-        Host.Prefab("MaterialsForChange", go =>
-        {
-            MaterialsForChange m = go.AddComponent<MaterialsForChange>();
-            m.materials = Enumerable.Range(0, 6).Select(i => new Material(Shader.Find("Diffuse")) { name = "m" + i }).ToArray();
-            m.secretMaterial = new Material(Shader.Find("Diffuse")) { name = "pixel" };
-        });
-    }
-
     static Buttons Button(string name, Buttons.BOTAO_TYPE type, float x)
     {
         Buttons b = Box(name, new Vector3(x, -3, 10)).AddComponent<Buttons>();

@@ -37,10 +37,9 @@ public class StartTests : GameTest
         Host.Run(0.6f);
         Assert.Equal(LevelManager.RESULTADO, Application.loadedLevelName);
 
-        played.Clear();
         Loading.ResetApplication();
         Host.Step();
         Host.Step();
-        Assert.Contains(SoundList.SFX.HIT, Played(0));
+        Assert.Equal(2, Played(0).Count(n => n == SoundList.SFX.HIT));
     }
 }
