@@ -19,7 +19,7 @@ private const int limitCharacters = 10; // maximo de caracteres
 	
 	private TouchScreenKeyboard keyboard;
 	public SpriteText nullName;
-	int dedoID;
+	int dedoID = -666;
 	bool completed = false;
 	
 	public ImputObject()

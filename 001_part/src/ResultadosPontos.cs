@@ -7,7 +7,7 @@ public class ResultadosPontos : MonoBehaviour {
 	public int finalPapel;
 	public GameObject distancia;
 	public GameObject papel;
-	int dedoID;
+	int dedoID = -666;
 	int quantClick = 0;
 	public GameObject submitScreen;
 	bool connected;
