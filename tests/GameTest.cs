@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+        Environment.SetEnvironmentVariable(WWW.HostSetting, null);
         Host.Reset();
         Host.SoundPlayed = s => { played.Add(s); heard.Add(new KeyValuePair<string, float>(s.clip.name, s.volume)); };
         UnityEngine.Random.seed = 7;
