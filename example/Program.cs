@@ -26,7 +26,6 @@ public static class Program
 
     public static int Main()
     {
-        Host.Reset();
         Host.SceneLoaded = name => Console.WriteLine("[scene] " + name);
         Host.SoundPlayed = source => Console.WriteLine("[sound] " + source.clip.name + (source.volume == 0 ? " (silent)" : " at volume " + source.volume));
 
