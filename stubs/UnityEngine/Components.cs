@@ -82,7 +82,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         protected virtual Vector3 Center { get { return Vector3.zero; } }
         protected virtual Vector3 Size { get { return Vector3.one; } }
 
@@ -133,7 +132,6 @@ namespace UnityEngine
     {
         public bool useGravity = true;
         public bool isKinematic;
-        public Vector3 velocity;
     }
 
     public class Renderer : Component
@@ -167,7 +165,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh;
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Mesh : Object
@@ -222,7 +219,6 @@ namespace UnityEngine
             pixels = new Color[width * height];
         }
         public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void Apply() { }
 
         /// <summary>Takes the size of a PNG image; false when the bytes are not a PNG.</summary>

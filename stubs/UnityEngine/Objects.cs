@@ -43,14 +43,6 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Engine.Instantiate(original);
-            Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return o;
-        }
 
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -58,7 +50,6 @@ namespace UnityEngine
                 .SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c))
                 .Cast<Object>().ToArray();
         }
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
     }
 
     public sealed class GameObject : Object
@@ -149,7 +140,6 @@ namespace UnityEngine
             list.AddRange(go.GetComponents<T>());
             foreach (Transform child in go._transform.children) Collect(child.gameObject, list, includeInactive);
         }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
         public void SendMessage(string methodName) { Engine.Send(this, methodName, false, null); }
         public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, true, value); }
@@ -158,14 +148,12 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public static GameObject Find(string name)
         {
             return Engine.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.LiveObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -189,7 +177,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>() { return _go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
         public void SendMessage(string methodName) { _go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { _go.SendMessage(methodName, value); }
 
@@ -228,8 +215,6 @@ namespace UnityEngine
 
         public Transform parent { get { return _parent; } set { SetParent(value); } }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
         /// <summary>Keeps the world position, rotation and scale, as setting parent does in Unity.</summary>
@@ -252,7 +237,6 @@ namespace UnityEngine
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 l = Quaternion.Inverse(rotation) * (p - position);
@@ -264,7 +248,6 @@ namespace UnityEngine
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up); }
-        public void Rotate(Vector3 euler) { lr = lr * Quaternion.Euler(euler); }
 
         /// <summary>Finds a child by name, or by a path such as "a/b"; inactive children count.</summary>
         public Transform Find(string name)
@@ -291,8 +274,6 @@ namespace UnityEngine
         internal override void OnCopied() { awoken = false; started = false; }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.PendingInvoke { target = this, method = methodName, due = Engine.time + time }); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.target == this && i.method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -300,8 +281,6 @@ namespace UnityEngine
             if (Engine.Advance(c)) Engine.coroutines.Add(c);
             return c;
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class Coroutine

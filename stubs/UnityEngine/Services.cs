@@ -149,7 +149,6 @@ namespace UnityEngine
             string v = Get(key);
             return v != null && v[0] == 'i' ? int.Parse(v.Substring(1)) : defaultValue;
         }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static float GetFloat(string key, float defaultValue)
         {
             string v = Get(key);
@@ -160,9 +159,7 @@ namespace UnityEngine
             string v = Get(key);
             return v != null && v[0] == 's' ? v.Substring(1) : defaultValue;
         }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) Write(); }
         public static void DeleteAll() { Values.Clear(); Write(); }
-        public static void Save() { Write(); }
     }
 }
