@@ -14,12 +14,25 @@ public static class Program
         return GameUtils.GetAllVars(list).SelectMany(v => v.varValue is string[] ? (string[])v.varValue : new[] { v.varValue.ToString() }).Distinct().ToList();
     }
 
-    static GameObject Camera()
+    public static GameObject Camera()
     {
         GameObject cam = new GameObject("Main Camera");
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         return cam;
+    }
+
+    /// <summary>Resources: the sound manager prefab, holding a placeholder clip for every listed sound.</summary>
+    public static void SoundManagerPrefab()
+    {
+        List<AudioClip> music = Names(typeof(SoundList.MUSIC)).Select(n => AudioClip.Create(n, 44100 * 60, 2, 44100, false)).ToList();
+        List<AudioClip> sfx = Names(typeof(SoundList.SFX)).Select(n => AudioClip.Create(n, 44100, 1, 44100, false)).ToList();
+        Host.Prefab("SoundManager", go =>
+        {
+            SoundManager manager = go.AddComponent<SoundManager>();
+            manager.music = music;
+            manager.sfx = sfx.Concat(music).ToList();
+        });
     }
 
     static Texture2D Blank() { return new Texture2D(1, 1); }
@@ -29,15 +42,7 @@ public static class Program
         Host.SceneLoaded = name => Console.WriteLine("[scene] " + name);
         Host.SoundPlayed = source => Console.WriteLine("[sound] " + source.clip.name + (source.volume == 0 ? " (silent)" : " at volume " + source.volume));
 
-        // Resources: the sound manager prefab, holding a placeholder clip for every listed sound.
-        List<AudioClip> music = Names(typeof(SoundList.MUSIC)).Select(n => AudioClip.Create(n, 44100 * 60, 2, 44100, false)).ToList();
-        List<AudioClip> sfx = Names(typeof(SoundList.SFX)).Select(n => AudioClip.Create(n, 44100, 1, 44100, false)).ToList();
-        Host.Prefab("SoundManager", go =>
-        {
-            SoundManager manager = go.AddComponent<SoundManager>();
-            manager.music = music;
-            manager.sfx = sfx.Concat(music).ToList();
-        });
+        SoundManagerPrefab();
 
         Host.Scene(LevelManager.LOADING, () =>
         {

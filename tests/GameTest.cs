@@ -60,13 +60,7 @@ public abstract class GameTest : IDisposable
         Host.Load("Test");
     }
 
-    protected static GameObject MainCamera()
-    {
-        GameObject cam = new GameObject("Main Camera");
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-        return cam;
-    }
+    protected static GameObject MainCamera() { return Program.Camera(); }
 
     protected static GameObject Box(string name, Vector3 position)
     {
@@ -81,19 +75,8 @@ public abstract class GameTest : IDisposable
 
     protected static SpriteText Text(string name) { return With<SpriteText>(name); }
 
-    /// <summary>The SoundManager prefab in Resources, holding a clip for each of SoundList's names.</summary>
-    protected static void SoundManagerPrefab()
-    {
-        Func<Type, List<string>> names = t => GameUtils.GetAllVars(t).SelectMany(v => v.varValue is string[] ? (string[])v.varValue : new[] { v.varValue.ToString() }).Distinct().ToList();
-        List<AudioClip> music = names(typeof(SoundList.MUSIC)).Select(n => AudioClip.Create(n, 44100 * 60, 2, 44100, false)).ToList();
-        List<AudioClip> sfx = names(typeof(SoundList.SFX)).Select(n => AudioClip.Create(n, 44100, 1, 44100, false)).ToList();
-        Host.Prefab("SoundManager", go =>
-        {
-            SoundManager manager = go.AddComponent<SoundManager>();
-            manager.music = music;
-            manager.sfx = sfx.Concat(music).ToList();
-        });
-    }
+    /// <summary>The SoundManager prefab in Resources, as the start holds it.</summary>
+    protected static void SoundManagerPrefab() { Program.SoundManagerPrefab(); }
 
     /// <summary>Makes the sound manager from the prefab once, as Loading does on the first launch.</summary>
     protected static SoundManager Sounds()
