@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -59,6 +60,11 @@ public abstract class GameTest : IDisposable
         Host.Scene("Test", build);
         Host.Load("Test");
     }
+
+    /// <summary>The unlock values that MainMenu makes, which later scenes read after it is gone.</summary>
+    protected static void FromMainMenu() { Scene(() => With<Valoresoutfit>("DESBLOQUEIO")); }
+
+    protected static void NothingThrown() { Assert.DoesNotContain(Host.log, line => line.Contains("Exception")); }
 
     protected static GameObject MainCamera() { return Program.Camera(); }
 

@@ -7,14 +7,11 @@ public class ResultsTests : GameTest
     internal static void Resultado(Action extra = null)
     {
         MaterialsPrefab();
+        FromMainMenu();
         Host.Scene(LevelManager.RESULTADO, () =>
         {
             MainCamera().GetComponent<Camera>().orthographic = true;
             Sounds();
-            With<Valoresoutfit>("DESBLOQUEIO");
-            VerifyQuantNeed counters = With<VerifyQuantNeed>("Contadores");
-            counters.distCount = new GameObject("D");
-            counters.homeWorkCount = new GameObject("H");
             GameObject frota = Box("Frota", new Vector3(0, 3, 10));
             frota.tag = "Frota";
             Animation animation = frota.AddComponent<Animation>();

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The InGame scene as the game holds it: the character with its parts, the round's managers,
-/// the tutorial, and the prefabs and particles it loads.
+/// The InGame scene as the game holds it, entered from the main menu: the character with its
+/// parts, the round's managers, the tutorial, and the prefabs and particles it loads.
 /// </summary>
 public abstract class RoundTest : GameTest
 {
@@ -30,6 +30,7 @@ public abstract class RoundTest : GameTest
         foreach (string path in new[] { "Particles/Fumaca", "Particles/Fumaca2", "Particles/NewRecord", "Particles/BustRocket", "LevelEditor/NewRecord" })
             Host.Prefab(path, go => { });
         RevMobUtils.Instance().Init("android", "ios");
+        FromMainMenu();
 
         Host.Scene(LevelManager.IN_GAME, () =>
         {
@@ -38,12 +39,6 @@ public abstract class RoundTest : GameTest
             gui.AddComponent<Camera>().orthographic = true;
             gui.AddComponent<GUICamera>();
             Sounds();
-            With<Valoresoutfit>("DESBLOQUEIO");
-            VerifyQuantNeed counters = With<VerifyQuantNeed>("Contadores");
-            counters.dist = Text("Dist");
-            counters.distCount = counters.dist.gameObject;
-            counters.homeWork = Text("HomeWork");
-            counters.homeWorkCount = counters.homeWork.gameObject;
 
             GameObject fake = new GameObject("FakeResources");
             fake.AddComponent<FakeResources>();

@@ -10,6 +10,8 @@ public class RoundTests : RoundTest
         SetStatic(typeof(HowToPlay), "hasShown", true);
         Round();
         Host.Step();
+        NothingThrown();
+        Assert.Equal(new Vector3(90000, 90000, 90000), GameObject.Find("Attack(Clone)").transform.position);
         Assert.True(Playing("Aquecendo"));
         Assert.Null(personagem.GetComponent<FiniteStateMachine>());
         Host.Run(3.4f);
@@ -140,6 +142,13 @@ public class RoundTests : RoundTest
         Assert.True(personagem.fastRun);
         Assert.True(Playing("FastRun"));
         Assert.Equal(fast + " Var", SoundManager.Instance().bgmChannel.GetComponent<AudioSource>().clip.name);
+
+        personagem.velocidade = 2;
+        int pontos = Pontos.Instance().pontos;
+        MoveTo(1500);
+        Host.Step();
+        Assert.Equal(pontos + 2, Pontos.Instance().pontos);
+        Assert.Equal(2.05f, personagem.velocidade, 4);
     }
 
     [Fact]
@@ -264,9 +273,16 @@ public class RoundTests : RoundTest
         Assert.Equal(500, Save.Instance().LoadSave());
 
         Running();
+        Host.Mouse(true, new Vector3(320, 480));
+        Host.Step();
+        Host.Mouse(true, new Vector3(220, 480));
+        Host.Step();
         personagem.transform.position = new Vector3(12, 210, 0);
+        Host.Mouse(false, new Vector3(220, 480));
         Host.Step();
         Assert.IsType<StateDamage>(Current);
         Assert.NotNull(GameObject.Find("MorteAgua(Clone)"));
+        Host.Run(4.1f);
+        Assert.Equal(LevelManager.RESULTADO, Application.loadedLevelName);
     }
 }

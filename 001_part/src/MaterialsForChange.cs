@@ -108,7 +108,7 @@ public class MaterialsForChange : MonoBehaviour {
 
 		SetMaterial(GetMaterialByID(idMaterial));
 		MeshOutfitChoose.Instance().VerifyMeshAfterDelay();
-		VerifyQuantNeed.Instance().ChamaContadores(idMaterial);
+		if(VerifyQuantNeed.Instance() != null) VerifyQuantNeed.Instance().ChamaContadores(idMaterial);
 		// Only an unlocked costume is saved. A locked one is kept as a temporary id, and the star
 		// turns blue.
 		if(Valoresoutfit.Instance().VerificaAbilitado(idMaterial) == true){

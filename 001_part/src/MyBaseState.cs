@@ -122,10 +122,9 @@ public class MyBaseState : State
 		}
 
 		Vector3 posi = personagem.transform.position;
-		// No return follows, so touch handling still runs this frame.
 		if(posi.y < 215){
 			fsm.SetState(new StateDamage(true));
-
+			return;
 		}
 
 		if(dedoID != -666){

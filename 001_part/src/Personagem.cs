@@ -246,7 +246,7 @@ public AudioSourceController runSound;
 		
 		// Every 125 units after 50, if speed is under 2.1, everything speeds up and gravity gets
 		// stronger. The gains shrink as speed rises. ultimaMarcacao stops this from running twice
-		// at the same distance, but Pontos writes to it too.
+		// at the same distance.
 		if(totalPercorrido > 50 && totalPercorrido != ultimaMarcacao && totalPercorrido%125 == 0 && velocidade < 2.1f){
 			velocidade += 0.05f;
 			velocidadeNoPulo += 0.05f;

@@ -7,6 +7,7 @@ public class Pontos : MonoBehaviour
 	private static Pontos instance = null;
 	
 	public int pontos;
+	private int ultimaMarcacao;
 	
 	public static Pontos Instance()
 	{
@@ -25,12 +26,11 @@ public class Pontos : MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		// Adds 2 points every 12 distance units. This shares ultimaMarcacao with the speed-up in
-		// Personagem, so one of them can take a mark before the other sees it.
-		if ( personagem.GetComponent<Personagem>().totalPercorrido != personagem.GetComponent<Personagem>().ultimaMarcacao  && personagem.GetComponent<Personagem>().totalPercorrido % 12 == 0 )
+		// Adds 2 points every 12 distance units, once per mark.
+		if ( personagem.GetComponent<Personagem>().totalPercorrido != ultimaMarcacao  && personagem.GetComponent<Personagem>().totalPercorrido % 12 == 0 )
 		{
 			pontos += 2;
-			personagem.GetComponent<Personagem>().ultimaMarcacao = personagem.GetComponent<Personagem>().totalPercorrido;
+			ultimaMarcacao = personagem.GetComponent<Personagem>().totalPercorrido;
 		}
 	}
 }
