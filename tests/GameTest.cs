@@ -62,7 +62,7 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>The unlock values that MainMenu makes, which later scenes read after it is gone.</summary>
-    protected static void FromMainMenu() { Scene(() => With<Valoresoutfit>("DESBLOQUEIO")); }
+    protected static void FromMainMenu() { Scene(() => { MainCamera(); With<Valoresoutfit>("DESBLOQUEIO"); }); }
 
     protected static void NothingThrown() { Assert.DoesNotContain(Host.log, line => line.Contains("Exception")); }
 

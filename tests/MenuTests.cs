@@ -265,7 +265,6 @@ public class MenuTests : GameTest
         Host.Run(0.3f);
         Assert.Equal(1, GameObject.Find("Star").transform.localScale.x, 3);
 
-        Host.Load("Nada");
         Menu(() => Button("Retry", Buttons.BOTAO_TYPE.RETRY, 2));
         Host.Mouse(true, Camera.main.WorldToScreenPoint(GameObject.Find("Retry").transform.position));
         Host.Step();
@@ -274,6 +273,7 @@ public class MenuTests : GameTest
         Host.Mouse(false, Vector3.zero);
         Host.Step();
         Assert.Equal(LevelManager.MAIN_MENU, Application.loadedLevelName);
+        NothingThrown();
 
         Tap(GameObject.Find("Retry"));
         Assert.Equal(LevelManager.LOADING, Application.loadedLevelName);
@@ -291,6 +291,8 @@ public class MenuTests : GameTest
             Buttons open = Button("Open", Buttons.BOTAO_TYPE.OPENSUBMIT, 0);
             open.ifSubmitButton = popUp;
             Button("Close", Buttons.BOTAO_TYPE.CLOSESUBMIT, 2);
+            Box("Nome", new Vector3(0, 3, 10)).AddComponent<ImputObject>().nullName = Text("Placeholder");
+            GameObject.Find("Nome").AddComponent<SpriteText>();
             popUp.SetActive(false);
         });
         Tap(GameObject.Find("Open"));
@@ -300,6 +302,7 @@ public class MenuTests : GameTest
         Tap(GameObject.Find("Close"));
         Host.Run(0.6f);
         Assert.Equal(0, popUp.transform.localScale.x, 3);
+        NothingThrown();
     }
 
     [Fact]
@@ -339,6 +342,10 @@ public class MenuTests : GameTest
             options.sfx = Box("SFX", new Vector3(0, 2, 10)).AddComponent<BarSFXBGM>();
         });
         Host.Step();
+        Tap(bar);
+        Tap(GameObject.Find("SFX"));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("bgmValue_", 0));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("sfxValue_", 0));
         Vector3 p = Camera.main.WorldToScreenPoint(bar.transform.position);
         Host.Mouse(true, p);
         Host.Step();

@@ -128,6 +128,9 @@ public class RankingTests : GameTest
     [Fact]
     public void RankingScreenFillsRowsAndMarksTheDevicesOwn()
     {
+        Ranking(() => RankingScreen());
+        Assert.True(StepUntil(() => GameObject.Find("Loading") == null));
+
         RankingManager ranking = RankingManager.Instance();
         ranking.SendPoints("Ana", 120, "1", "device-a", OnData, OnError);
         Wait();
@@ -144,6 +147,7 @@ public class RankingTests : GameTest
         Assert.Equal("1", GameObject.Find("Icon1").GetComponent<PackedSprite>().currentAnimation);
         Assert.Null(GameObject.Find("Icon2"));
         Assert.Equal("Eu", GameObject.Find("MyName").GetComponent<SpriteText>().Text);
+        Assert.Equal("6", GameObject.Find("MyIcon").GetComponent<PackedSprite>().currentAnimation);
         Assert.Null(GameObject.Find("MyBar"));
         Assert.Null(GameObject.Find("Loading"));
         Assert.Equal(GameObject.Find("Nome1").transform.position.y + 0.12f, GameObject.Find("Coroa1").transform.position.y, 3);
@@ -174,6 +178,7 @@ public class RankingTests : GameTest
     {
         Save.Instance().AddToSave(77);
         Save.Instance().SaveIDMaterial(3);
+        Host.Scene(LevelManager.RANKING, () => MainCamera());
         SubmitScene();
         Tap(GameObject.Find("Nome"));
         Host.Keyboard("Bob!! The Builder", true);
@@ -189,6 +194,12 @@ public class RankingTests : GameTest
         Assert.Equal("Bob The ", mine.nick);
         Assert.Equal(77, mine.points);
         Assert.Equal("3", mine.tag);
+
+        SubmitScene();
+        Tap(GameObject.Find("Enviar"));
+        Host.Run(0.7f);
+        Assert.Equal(LevelManager.RANKING, Application.loadedLevelName);
+        NothingThrown();
     }
 
     [Fact]

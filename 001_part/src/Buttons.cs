@@ -463,7 +463,7 @@ public class Buttons : ButtonsDefault{
                 }
                 else{
                     // Released off the button: the star is restored but no action runs.
-                    StarAnim(string.Empty);
+                    if(star != null) StarAnim(string.Empty);
                 }
             }
             else{

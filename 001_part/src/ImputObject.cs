@@ -56,7 +56,7 @@ private const int limitCharacters = 10; // maximo de caracteres
 	
 	public void RemoveEntradaTexto()
 	{
-		if(GameUtils.runningOnMobile)
+		if(GameUtils.runningOnMobile && keyboard != null)
 		{
 			this.keyboard.active = false;
 		}

@@ -28,10 +28,10 @@ public class OptionsScreen : MonoBehaviour {
         if(bar.type == BarSFXBGM.BAR_TYPE.SFX_BAR){
             // The true flag marks the final value at drag end, whereas OnMoveBar passes false for
             // live updates.
-            Save.Instance().SetSFXValue(sfxVol, true);
+            Save.Instance().SetSFXValue(bar.GetPorcentagem(), true);
         }
         else if(bar.type == BarSFXBGM.BAR_TYPE.BGM_BAR){
-            Save.Instance().SetBGMValue(bgmVol, true);
+            Save.Instance().SetBGMValue(bar.GetPorcentagem(), true);
         }
 
         // Applies the new level to playing sources right away.

@@ -100,9 +100,10 @@ public class RanckingController : MonoBehaviour {
 				}
 			}
 		}//fim for
+		loading.SetActive(false);
 		if(myRank != null)
 		{
-			myIcon.PlayAnim(myRank.tag);
+			myIcon.PlayAnim(int.Parse(myRank.tag) > 100 ? "6" : myRank.tag);
 			myPosition.Text = myRank.position.ToString();			
 			myName.Text = myRank.nick;
 			myScore.Text = myRank.points.ToString();
