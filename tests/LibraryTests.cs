@@ -37,14 +37,17 @@ public class LibraryTests : GameTest
         Assert.Equal(new[] { "x", "y" }, items.Select(i => i.name));
         Assert.Equal(2, items[0].count);
         Assert.Equal(1.5f, items[0].ratio);
+        items = XMLCoreReader.Read<XmlItem>(Xml, "item");
+        Assert.Equal(new[] { "a", "b" }, items.Select(i => i.name));
+        Assert.Equal(3, items[0].count);
 
         GameObject go = new GameObject("Stats");
         go.AddComponent<XmlStats>();
-        TextAsset data = new TextAsset("<root><XmlStats><vida>3</vida><nome>um</nome></XmlStats><XmlStats><vida>9</vida></XmlStats></root>");
-        Assert.True(XMLCoreReader.PopulateObject(go, data, "XmlStats", "XmlStats", 1));
+        TextAsset data = new TextAsset("<root><monstro><vida>3</vida><nome>um</nome></monstro><monstro><vida>9</vida></monstro></root>");
+        Assert.True(XMLCoreReader.PopulateObject(go, data, "XmlStats", "monstro", 1));
         Assert.Equal(9, go.GetComponent<XmlStats>().vida);
-        Assert.False(XMLCoreReader.PopulateObject(go, data, "Missing", "XmlStats", 0));
-        Assert.False(XMLCoreReader.PopulateObject(go, new TextAsset("<root><XmlStats><vida>x</vida></XmlStats></root>"), "XmlStats", "XmlStats", 0));
+        Assert.False(XMLCoreReader.PopulateObject(go, data, "Missing", "monstro", 0));
+        Assert.False(XMLCoreReader.PopulateObject(go, new TextAsset("<root><monstro><vida>x</vida></monstro></root>"), "XmlStats", "monstro", 0));
     }
 
     static SceneObject Prototype(string path, int id, string tag)
@@ -153,6 +156,11 @@ public class LibraryTests : GameTest
         Host.Run(0.3f);
         Assert.Equal(new[] { "walk" }, completed);
         Assert.Equal("idle", sprite.GetCurrentAnimation().name);
+
+        sprite.PlayAnimation("walk");
+        Host.Run(0.4f);
+        Assert.Null(sprite.GetCurrentAnimation());
+        Assert.False(sprite.isPlaying);
     }
 
     [Fact]

@@ -51,12 +51,15 @@ public class SoundAndSmallTests : GameTest
         Assert.Equal(SFXAutoPlay.allSounds.Length, SFXAutoPlay.allSoundsID.Length);
         Host.Run(1f);
         SFXAutoPlay late = With<SFXAutoPlay>("Tarde");
+        With<SFXAutoPlay>("Padrao");
         int vapor = SFXAutoPlay.allSounds.ToList().IndexOf("VAPOR");
         SFXAutoPlay.SetSoundByID(late, vapor);
         SFXAutoPlay.SetSoundByID(late, 999);
         Assert.Equal(vapor, SFXAutoPlay.GetSoundID(late));
         Host.Step();
-        Assert.Equal(new[] { SoundList.SFX.VAPOR }, Played(1));
+        Assert.Equal(2, Played(1).Count);
+        Assert.Contains(SoundList.SFX.VAPOR, Played(1));
+        Assert.Contains(Played(1).Single(n => n != SoundList.SFX.VAPOR), SoundList.SFX.ATAQUE_SUCESSO);
     }
 
     [Fact]
@@ -74,6 +77,11 @@ public class SoundAndSmallTests : GameTest
         Host.Mouse(true, new Vector3(350, Screen.height - (hit * 55 + 25)));
         Host.Step();
         Assert.Equal(SoundList.SFX.HIT, played.Last().clip.name);
+        Host.Mouse(false, Vector3.zero);
+        Host.Step();
+        Host.Mouse(true, new Vector3(350, Screen.height - (sfx.FindIndex(v => v.varName == "ATAQUE_MISS") * 55 + 25)));
+        Host.Step();
+        Assert.Contains(played.Last().clip.name, SoundList.SFX.ATAQUE_MISS);
         Host.Press(KeyCode.S);
         Host.Step();
         Assert.Contains(played.Last().clip.name, SoundList.SFX.ATAQUE_SUCESSO);

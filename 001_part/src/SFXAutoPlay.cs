@@ -8,7 +8,7 @@ public class SFXAutoPlay : MonoBehaviour {
     [SerializeField]
     private int soundID;
     [SerializeField]
-    private string[] soundToPlay = new string[] { SFXAutoPlay.allSounds[0] };
+    private string[] soundToPlay = SFXAutoPlay.varData[0].varValue as string[] ?? new string[] { SFXAutoPlay.varData[0].varValue.ToString() };
 
 
     [SerializeField]

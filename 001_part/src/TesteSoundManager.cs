@@ -50,7 +50,10 @@ public class TesteSoundManager : MonoBehaviour
 		{
 			if(GUI.Button(new Rect(0, i * 55, 200, 50), sfx[i].varName))
 			{
-				SoundManager.Instance().PlaySFX(sfx[i].varValue.ToString());
+				if(sfx[i].varValue is string[])
+					SoundManager.Instance().PlaySFX((string[])sfx[i].varValue);
+				else
+					SoundManager.Instance().PlaySFX(sfx[i].varValue.ToString());
 			}
 		}
 		GUI.EndScrollView();

@@ -365,7 +365,7 @@ namespace BrileLia.XML {
 			}
 
 			for (int i=0; i<r.Count; ++i)
-				LoadXMLVars(r[i], xmlText, i);
+				LoadXMLVars(r[i], xmlText, elementName, i);
 
 			return r;
 		}
@@ -374,20 +374,19 @@ namespace BrileLia.XML {
             try {
                 // A missing component or a parse failure lands in the catch and yields false.
                 object o = go.GetComponent(componentName);
-                return LoadXMLVars(o, xmlFile.text, xmlElementIndex);
+                return LoadXMLVars(o, xmlFile.text, xmlElementName, xmlElementIndex);
             } catch {
                 return false;
             }
         }
 
         /// <summary>
-        /// Parses xmlText again and fills the object from the index-th element named after the
-        /// object's full type name.
+        /// Parses xmlText again and fills the object from the index-th element named elementName.
         /// </summary>
-        static bool LoadXMLVars(object obj, string xmlText, int index) {
+        static bool LoadXMLVars(object obj, string xmlText, string elementName, int index) {
             XMLFile xmlFile = XMLFile.Read(xmlText);
 
-			XMLNodeList nodeList = xmlFile[obj.GetType().ToString().ToUpper()];
+			XMLNodeList nodeList = xmlFile[elementName.ToUpper()];
 
 			XMLNode n = nodeList == null ? null : nodeList[index];
 			if (n != null) {

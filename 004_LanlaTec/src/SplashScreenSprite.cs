@@ -269,6 +269,7 @@ namespace LanlaTec
 							InternalPlayAnim (animationsToPlay [0]);
 						} else {
 							currentAnimation = null;
+							_isPlaying = false;
 						}
 					}
 				}
