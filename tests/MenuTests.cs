@@ -291,8 +291,9 @@ public class MenuTests : GameTest
             Buttons open = Button("Open", Buttons.BOTAO_TYPE.OPENSUBMIT, 0);
             open.ifSubmitButton = popUp;
             Button("Close", Buttons.BOTAO_TYPE.CLOSESUBMIT, 2);
-            Box("Nome", new Vector3(0, 3, 10)).AddComponent<ImputObject>().nullName = Text("Placeholder");
-            GameObject.Find("Nome").AddComponent<SpriteText>();
+            ImputObject imput = Box("Nome", new Vector3(0, 3, 10)).AddComponent<ImputObject>();
+            imput.gameObject.AddComponent<SpriteText>();
+            imput.nullName = Text("Placeholder");
             popUp.SetActive(false);
         });
         Tap(GameObject.Find("Open"));
