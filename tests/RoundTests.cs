@@ -107,6 +107,13 @@ public class RoundTests : RoundTest
 
         Running();
         Host.Mouse(true, new Vector3(320, 480));
+        Host.Step();
+        Host.Mouse(false, new Vector3(320, 480));
+        Host.Step();
+        Assert.IsType<StateAttack>(Current);
+
+        Running();
+        Host.Mouse(true, new Vector3(320, 480));
         Host.Run(1.1f);
         Host.Mouse(true, new Vector3(100, 480));
         Host.Step();
@@ -149,6 +156,20 @@ public class RoundTests : RoundTest
         Host.Step();
         Assert.Equal(pontos + 2, Pontos.Instance().pontos);
         Assert.Equal(2.05f, personagem.velocidade, 4);
+
+        Running();
+        fast = SoundManager.Instance().bgmChannel.GetComponent<AudioSource>().clip.name;
+        MoveTo(1190);
+        Host.Press(KeyCode.W);
+        Host.Step();
+        MoveTo(1201);
+        Host.Run(0.3f);
+        GameObject floor = Box("Chao", Vector3.zero);
+        floor.tag = "flor";
+        Host.Trigger(personagem.gameObject, floor.collider);
+        Assert.IsType<StateRun>(Current);
+        Assert.True(personagem.fastRun);
+        Assert.Equal(fast + " Var", SoundManager.Instance().bgmChannel.GetComponent<AudioSource>().clip.name);
     }
 
     [Fact]

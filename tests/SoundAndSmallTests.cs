@@ -135,11 +135,10 @@ public class SoundAndSmallTests : GameTest
         flor.tag = "flor";
         System.Func<float> fall = () => { float y = caindo.transform.position.y; Host.Step(); return y - caindo.transform.position.y; };
         caindo.SendMessage("OnTriggerStay", flor.collider);
-        float steady = fall();
-        Assert.Equal(steady, fall(), 3);
+        Assert.Equal(0, fall(), 3);
         caindo.SendMessage("OnTriggerExit", flor.collider);
         fall();
-        Assert.True(fall() > steady);
+        Assert.True(fall() > 0);
     }
 
     [Fact]

@@ -14,7 +14,7 @@ public class ContentByteTest : MonoBehaviour
     
     void OnGUI()
     {
-        // Draws at one fifth of the texture's size in the top-left corner.
-        GUI.DrawTexture(new Rect(0, 0, textura.width / 5, textura.height / 5), textura);
+        // Draws at one fifth of the texture's size in the top-left corner, once it has loaded.
+        if (textura != null) GUI.DrawTexture(new Rect(0, 0, textura.width / 5, textura.height / 5), textura);
     }
 }

@@ -46,11 +46,13 @@ public class Gravidade : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Touching a flor zeroes the speed and stops gravity until the trigger is left.
+	/// Touching a flor zeroes the speed and the accumulated offset, and stops gravity until the
+	/// trigger is left.
 	/// </summary>
 	void OnTriggerStay (Collider other) {
 		if (other.gameObject.tag == "flor"){
 			velocidade = 0*Time.deltaTime;
+			position.y = 0;
 			Debug.LogWarning ("colidiu com o cano");
 			flor = true;
 		}

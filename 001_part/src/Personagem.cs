@@ -218,10 +218,11 @@ public AudioSourceController runSound;
 			// so after about 3.5 s.
 			contagemRegrassiva -= Time.fixedDeltaTime;
 			contagemInteira = (int) contagemRegrassiva;
+			contagem.Text = contagemInteira.ToString();
 		}
 		
 		if((int)contagemRegrassiva == 0 && contagemAtivo == true){
-			Destroy(contagem);	
+			Destroy(contagem.gameObject);	
 			startGame = true;
 			contagemAtivo = false;
 		}

@@ -79,6 +79,7 @@ public class RankingManager : MonoBehaviour
 			}
 			
 		}
+		processingData.Remove(GetRankingWWW(wwwRequest));
 	}
 
 	RankingWWW GetRankingWWW(WWW www)
@@ -193,6 +194,7 @@ public class RankingManager : MonoBehaviour
 				rankingWWW.onError();
 			}
 		}
+		processingData.Remove(rankingWWW);
 	}
 
 	public void GetMyRankingData(RankingWWW.ReturnFunction onGetData, RankingWWW.ConnectFunction onError)

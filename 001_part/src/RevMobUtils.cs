@@ -158,11 +158,11 @@ public class RevMobUtils : EventListener, IRevMobListener{
 
 	/// <summary>
 	/// Shows the ad on the next frame after ShowLoadedFullScreenAd, once per request;
-	/// LoadFullScreenAd must have set fullscreen first.
+	/// without an ad loaded by LoadFullScreenAd the request is dropped.
 	/// </summary>
 	void Update(){
 		if(isMobile && needToShow == true){
-			fullscreen.Show();
+			if(fullscreen != null) fullscreen.Show();
 			needToShow = false;
 		}
 	}

@@ -86,6 +86,7 @@ public class RotateFrota : EventListener {
 				if(Physics.Raycast(r, out hit, 1000)){
 					if(hit.collider == colliderRotacao){
 						tempoSegurando = 0;
+						diff2 = 0;
 						dedoID = SimpleTouchManager.dedos[i].id;
 						Dedo dedos = SimpleTouchManager.GetDedoByID(dedoID);
 						// The finger x is added to the current yaw so that dragging rotates from

@@ -363,7 +363,7 @@ public class SoundManager : MonoBehaviour
 			case SOUND_TYPE.MUSIC:
 				for(int i = 0; i < music.Count; i++)
 				{
-					if(music[i].name == name)
+					if(music[i] != null && music[i].name == name)
 						return music[i];
 				}
 				break;
@@ -371,7 +371,7 @@ public class SoundManager : MonoBehaviour
 			case SOUND_TYPE.SFX:
 				for(int i = 0; i < sfx.Count; i++)
 				{
-					if(sfx[i].name == name)
+					if(sfx[i] != null && sfx[i].name == name)
 						return sfx[i];
 				}
 				break;

@@ -30,6 +30,7 @@ public class StateRun : MyBaseState
         else
         {
             personagem.animationMesh.animation.Play("FastRun");
+            if (!personagem.fastRun) InGameScene.Instance().PlayFastMusic();
             personagem.fastRun = true;
         }
         
