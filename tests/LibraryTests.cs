@@ -28,11 +28,26 @@ public class LibraryTests : GameTest
         Assert.Equal(0, file["missing"].nodeCount);
         Assert.Null(file["item"][0]["missing"]);
         Assert.Null(new XMLFile()["item"]);
+
+        file = XMLFile.Read("<root><!-- list --><item><empty/><tag kind=\"x\" /><name>a</name></item><item><name>b</name></item></root>");
+        Assert.Equal(2, file["item"].nodeCount);
+        Assert.Equal(new[] { "EMPTY", "TAG", "NAME" }, Enumerable.Range(0, 3).Select(i => file["item"][0].GetNodeAt(i).Name));
+        Assert.Equal("", file["item"]["empty"].Value);
+        Assert.Equal("b", file["item"][1]["name"].Value);
+    }
+
+    /// <summary>A culture that writes and reads numbers with a decimal comma.</summary>
+    static void DecimalComma()
+    {
+        System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        System.Globalization.CultureInfo.CurrentCulture = comma;
     }
 
     [Fact]
     public void XmlCoreReaderFillsPublicFieldsOfObjectsAndComponents()
     {
+        DecimalComma();
         List<XmlItem> items = XMLCoreReader.Read<XmlItem>("<root><XmlItem><name>x</name><count>2</count><ratio>1.5</ratio></XmlItem><XmlItem><name>y</name></XmlItem></root>");
         Assert.Equal(new[] { "x", "y" }, items.Select(i => i.name));
         Assert.Equal(2, items[0].count);
@@ -60,11 +75,12 @@ public class LibraryTests : GameTest
     [Fact]
     public void SavedLevelLoadsBackWithNamesPositionsArgsAndHierarchy()
     {
+        DecimalComma();
         Prototype("LevelEditor/Caixa", 1, "Untagged");
         Prototype("LevelEditor/Final", 2, "final");
         SceneObject parent = ((GameObject)Object.Instantiate(Resources.Load("LevelEditor/Caixa"))).GetComponent<SceneObject>();
         parent.name = "Banco";
-        parent.transform.position = new Vector3(12, 220, 40);
+        parent.transform.position = new Vector3(12.5f, 220, 40);
         parent.SetHierarchyID(0);
         SceneObject child = ((GameObject)Object.Instantiate(Resources.Load("LevelEditor/Final"))).GetComponent<SceneObject>();
         child.name = "Fim";
@@ -85,7 +101,7 @@ public class LibraryTests : GameTest
         Assert.Equal("Fase1", root.name);
         Transform banco = root.transform.Find("Banco");
         Transform fim = banco.Find("Fim");
-        Assert.Equal(new Vector3(12, 220, 40), banco.position);
+        Assert.Equal(new Vector3(12.5f, 220, 40), banco.position);
         Assert.Equal(new Vector3(12, 225, 90), fim.position);
         Assert.Equal(90, fim.eulerAngles.y, 3);
         Assert.Equal("final", fim.tag);
@@ -121,6 +137,14 @@ public class LibraryTests : GameTest
         listener.DispatchEvent(new AddItemToSaveEvent(4) { });
         listener.DispatchEvent(new ReloadEvent("GO"));
         Assert.Equal(new[] { "first True" }, calls);
+
+        calls.Clear();
+        EventFunction once = null;
+        once = e => { calls.Add("once"); listener.RemoveEventListener("GO", once); };
+        listener.AddEventListener("GO", once);
+        listener.AddEventListener("GO", once);
+        listener.DispatchEvent(new ReloadEvent("GO"));
+        Assert.Equal(new[] { "once", "first True" }, calls);
     }
 
     static SplashScreenSpriteAnimation Animation(string name, int frames, int fps, int loop)
@@ -177,6 +201,8 @@ public class LibraryTests : GameTest
         Vector3[] corner = sprite.GetComponent<MeshFilter>().mesh.vertices;
         Assert.Equal(0, corner[3].x, 4);
         Assert.Equal(0, corner[3].y, 4);
+        sprite.pixelOffSet = new Vector2(10, 0);
+        Assert.Equal(10 * 10f / 960, sprite.GetComponent<MeshFilter>().mesh.vertices[3].x, 4);
 
         SplashScreenSprite scaled = With<SplashScreenSprite>("Scaled");
         scaled.pixelPerfect = false;

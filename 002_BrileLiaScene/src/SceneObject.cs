@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace BrileLia.Scene
@@ -96,14 +97,13 @@ namespace BrileLia.Scene
                         }
                         // A node joins its parent only when a closing tag is read, so siblings are
                         // added in closing order. The closing tag's name is not compared with the
-                        // open element. A tag with no separate closing tag, such as "<a />", stays
-                        // open and deepens everything read after it.
-                        if (!tinyXmlReader.isOpeningTag)
+                        // open element. A self-closing tag, such as "<a />", is its own closing tag.
+                        if (!tinyXmlReader.isOpeningTag || tinyXmlReader.isSelfClosing)
                         {
                             list[num - 1].AddNode(list[num]);
                         }
                     }
-                    if (!tinyXmlReader.isOpeningTag)
+                    if (!tinyXmlReader.isOpeningTag || tinyXmlReader.isSelfClosing)
                     {
                         num--;
                     }
@@ -126,6 +126,8 @@ namespace BrileLia.Scene
                 public string content = string.Empty;
 
                 public bool isOpeningTag;
+
+                public bool isSelfClosing;
 
                 public TinyXmlReader(string newXmlString)
                 {
@@ -169,6 +171,9 @@ namespace BrileLia.Scene
                     }
                     // For "<pos x=1>" the name is "pos"; for "<pos>" it runs up to '>'.
                     this.tagName = this.xmlString.Substring(this.idx, num2 - this.idx);
+                    // "<a />" and "<a/>" open and close an element with no content.
+                    this.isSelfClosing = this.xmlString[num - 1] == '/';
+                    this.tagName = this.tagName.TrimEnd('/');
                     // idx now sits on '>', which the content substring below skips.
                     this.idx = num;
                     if (this.tagName.StartsWith("/"))
@@ -190,7 +195,7 @@ namespace BrileLia.Scene
                             return false;
                         }
                         this.content = this.xmlString.Substring(this.idx + 1, num3 - this.idx - 1);
-                        this.content = this.content.Trim();
+                        this.content = this.isSelfClosing ? string.Empty : this.content.Trim();
                     }
                     return true;
                 }
@@ -243,8 +248,8 @@ namespace BrileLia.Scene
             {
                 get
                 {
-                    // Throws on empty or non-numeric text; float.Parse below follows the current
-                    // culture.
+                    // Throws on empty or non-numeric text; float.Parse below reads a '.' decimal
+                    // point.
                     return int.Parse(this.Value);
                 }
             }
@@ -253,7 +258,7 @@ namespace BrileLia.Scene
             {
                 get
                 {
-                    return float.Parse(this.Value);
+                    return float.Parse(this.Value, CultureInfo.InvariantCulture);
                 }
             }
 
@@ -598,16 +603,15 @@ namespace BrileLia.Scene
         private static Vector3 ParseVector3(string str)
         {
             Vector3 zero = Vector3.zero;
-            // Needs at least three comma-separated numbers. Empty parts are dropped and extras
-            // ignored, e.g. "1.5,,0,-2,9" gives (1.5, 0, -2). A number written with a decimal
-            // comma splits into extra parts.
+            // Needs at least three comma-separated numbers, with '.' decimal points. Empty parts
+            // are dropped and extras ignored, e.g. "1.5,,0,-2,9" gives (1.5, 0, -2).
             string[] array = str.Split(new string[]
             {
                 ","
             }, System.StringSplitOptions.RemoveEmptyEntries);
-            zero.x = float.Parse(array[0]);
-            zero.y = float.Parse(array[1]);
-            zero.z = float.Parse(array[2]);
+            zero.x = float.Parse(array[0], CultureInfo.InvariantCulture);
+            zero.y = float.Parse(array[1], CultureInfo.InvariantCulture);
+            zero.z = float.Parse(array[2], CultureInfo.InvariantCulture);
             return zero;
         }
 
@@ -679,7 +683,7 @@ namespace BrileLia.Scene
         /// Builds one four-space-indented &lt;object&gt; fragment with no trailing newline.
         /// Arguments go in unescaped, so they must not contain '"' or '&lt;'. Position is world
         /// space, rotation uses eulerAngles, and scale is lossyScale. Each is written as
-        /// comma-joined components in the current culture, the form ParseVector3 reads.
+        /// comma-joined components with '.' decimal points, the form ParseVector3 reads.
         /// </summary>
         public string GetSaveInfo()
         {
@@ -723,11 +727,11 @@ namespace BrileLia.Scene
             {
                 text2,
                 "position=\"",
-                base.transform.position.x,
+                base.transform.position.x.ToString(CultureInfo.InvariantCulture),
                 ",",
-                base.transform.position.y,
+                base.transform.position.y.ToString(CultureInfo.InvariantCulture),
                 ",",
-                base.transform.position.z,
+                base.transform.position.z.ToString(CultureInfo.InvariantCulture),
                 "\" "
             });
             text2 = text;
@@ -735,11 +739,11 @@ namespace BrileLia.Scene
             {
                 text2,
                 "rotation=\"",
-                base.transform.eulerAngles.x,
+                base.transform.eulerAngles.x.ToString(CultureInfo.InvariantCulture),
                 ",",
-                base.transform.eulerAngles.y,
+                base.transform.eulerAngles.y.ToString(CultureInfo.InvariantCulture),
                 ",",
-                base.transform.eulerAngles.z,
+                base.transform.eulerAngles.z.ToString(CultureInfo.InvariantCulture),
                 "\" "
             });
             text2 = text;
@@ -747,11 +751,11 @@ namespace BrileLia.Scene
             {
                 text2,
                 "scale=\"",
-                base.transform.lossyScale.x,
+                base.transform.lossyScale.x.ToString(CultureInfo.InvariantCulture),
                 ",",
-                base.transform.lossyScale.y,
+                base.transform.lossyScale.y.ToString(CultureInfo.InvariantCulture),
                 ",",
-                base.transform.lossyScale.z,
+                base.transform.lossyScale.z.ToString(CultureInfo.InvariantCulture),
                 "\" "
             });
             text += "/>\n";

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Reflection;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace BrileLia.XML {
 	public class XMLFile {
@@ -72,12 +73,12 @@ namespace BrileLia.XML {
 					}
 
 					// A node is attached to its parent only when its closing tag is read, after
-					// all of its own children.
-					if (!xmlReader.isOpeningTag)
+					// all of its own children; a self-closing tag is its own closing tag.
+					if (!xmlReader.isOpeningTag || xmlReader.isSelfClosing)
 						nestedNodes[nestedLevel-1].AddNode(nestedNodes[nestedLevel]);
 				}
 
-				if (!xmlReader.isOpeningTag)
+				if (!xmlReader.isOpeningTag || xmlReader.isSelfClosing)
                     nestedLevel--;
             }
 
@@ -90,6 +91,7 @@ namespace BrileLia.XML {
 			int idx = 0;
 			public string tagName = string.Empty;
 			public bool isOpeningTag = false;
+			public bool isSelfClosing = false;
 			public string content = string.Empty;
 
 
@@ -120,6 +122,12 @@ namespace BrileLia.XML {
 
 				idx++;
 
+				// A comment is skipped whole.
+				if (string.CompareOrdinal(xmlString, idx, "!--", 0, 3) == 0) {
+					idx = xmlString.IndexOf("-->", idx);
+					return Read();
+				}
+
 				int idx2 = IndexOf('>', idx);
 				// A tag name ends at the first space or '>', so attributes are skipped.
 				int idx3 = IndexOf(' ', idx);
@@ -132,6 +140,9 @@ namespace BrileLia.XML {
 				}
 
 				tagName = xmlString.Substring(idx, (idx3 - idx));
+				// "<a/>" and "<a b=\"1\" />" open and close an element with no content.
+				isSelfClosing = xmlString[idx2 - 1] == '/';
+				tagName = tagName.TrimEnd('/');
 				// Scanning continues from the '>', so the text after the tag is not searched
 				// again.
 				idx = idx2;
@@ -157,7 +168,7 @@ namespace BrileLia.XML {
 					// only the text before its first child. Closing tags keep the previous
 					// content.
 					content = xmlString.Substring(idx+1, (idx4 - idx-1));
-					content = content.Trim();
+					content = isSelfClosing ? string.Empty : content.Trim();
 				}
 
 				return true;
@@ -190,13 +201,13 @@ namespace BrileLia.XML {
 
         public int iValue {
             get {
-                // This throws when Value is not numeric. float.Parse uses the current culture.
+                // This throws when Value is not numeric. float.Parse reads a '.' decimal point.
                 return int.Parse(Value);
             }
         }
         public float fValue {
             get {
-                return float.Parse(Value);
+                return float.Parse(Value, CultureInfo.InvariantCulture);
             }
         }
         public bool bValue {
@@ -406,7 +417,7 @@ namespace BrileLia.XML {
 							if (field.FieldType == typeof(int))
 								field.SetValue(obj, int.Parse(childNode.Value));
 							else if (field.FieldType == typeof(float))
-								field.SetValue(obj, float.Parse(childNode.Value));
+								field.SetValue(obj, float.Parse(childNode.Value, CultureInfo.InvariantCulture));
 							else if (field.FieldType == typeof(string) || field.FieldType == typeof(object))
 								field.SetValue(obj, childNode.Value);
 						}

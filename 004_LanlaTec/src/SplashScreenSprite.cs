@@ -30,7 +30,7 @@ namespace LanlaTec
 				
 				// The mesh is rebuilt only when the mode changes, since its scale depends on it.
 				if (value != oldPixelPerFectValue) {
-					UpdatePlaneMesh ();			
+					GetComponent<MeshFilter> ().mesh = UpdatePlaneMesh ();			
 				}
 				
 				// Turning pixel-perfect on also sets workingWidth to the current view width, which
@@ -47,7 +47,7 @@ namespace LanlaTec
 
 		public int workingWidth {
 			get{ return _workingWidth;}
-			set{ _workingWidth = value; UpdatePlaneMesh ();}
+			set{ _workingWidth = value; GetComponent<MeshFilter> ().mesh = UpdatePlaneMesh ();}
 		}
 
 		[SerializeField]
@@ -57,7 +57,7 @@ namespace LanlaTec
 			get { return _pixelOffSet; }
 			set {
 				_pixelOffSet = value;
-				UpdatePlaneMesh ();
+				GetComponent<MeshFilter> ().mesh = UpdatePlaneMesh ();
 			}
 		}
 

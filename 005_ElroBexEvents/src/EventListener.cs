@@ -77,8 +77,8 @@ public class EventListener : MonoBehaviour
         // return leaves target unchanged.
         e.target = this;
         // Walks newest to oldest, so later-added handlers run first, and a handler removing its
-        // own entry mid-dispatch leaves the unvisited ones in place.
-        for( int i = listenerPairList.Count - 1 ; i >= 0 ; i-- )
+        // own entries mid-dispatch leaves the unvisited ones in place.
+        for( int i = listenerPairList.Count - 1 ; i >= 0 ; i = System.Math.Min( i , listenerPairList.Count ) - 1 )
         {
             // Pairs added through AddEventListener carry this as _object.
             if( listenerPairList[i].type == e.type && listenerPairList[i]._object == e.target )
