@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using LanlaTec;
-using SplashScreeniTween = iTween;
 
 namespace LanlaTec
 {
@@ -58,9 +57,9 @@ namespace LanlaTec
 
             Hashtable scaleHash = new Hashtable();
             scaleHash["time"] = enterTime + waitTime + exitTime;
-            scaleHash["easetype"] = SplashScreeniTween.EaseType.easeOutSine;
+            scaleHash["easetype"] = iTween.EaseType.easeOutSine;
             scaleHash["scale"] = new Vector3(exitScale, exitScale, exitScale);
-            SplashScreeniTween.ScaleTo(image, scaleHash);
+            iTween.ScaleTo(image, scaleHash);
         }
 
         void OnGUI()
@@ -103,7 +102,7 @@ namespace LanlaTec
                 // and LOADING.
                 colorTweenHash["oncomplete"] = "OnCompleteUpdateColor";
                 colorTweenHash["oncompletetarget"] = this.gameObject;
-                SplashScreeniTween.ValueTo(this.gameObject, colorTweenHash);
+                iTween.ValueTo(this.gameObject, colorTweenHash);
             }
             else if (state == STATE.ENTER)
             {
@@ -120,7 +119,7 @@ namespace LanlaTec
                 colorTweenHash["onupdatetarget"] = this.gameObject;
                 colorTweenHash["oncomplete"] = "OnCompleteUpdateColor";
                 colorTweenHash["oncompletetarget"] = this.gameObject;
-                SplashScreeniTween.ValueTo(this.gameObject, colorTweenHash);
+                iTween.ValueTo(this.gameObject, colorTweenHash);
             }
             else if (state == STATE.WAIT)
             {
@@ -138,7 +137,7 @@ namespace LanlaTec
                 colorTweenHash["onupdatetarget"] = this.gameObject;
                 colorTweenHash["oncomplete"] = "OnCompleteUpdateColor";
                 colorTweenHash["oncompletetarget"] = this.gameObject;
-                SplashScreeniTween.ValueTo(this.gameObject, colorTweenHash);
+                iTween.ValueTo(this.gameObject, colorTweenHash);
             }
             else if (state == STATE.EXIT)
             {
@@ -153,7 +152,7 @@ namespace LanlaTec
                 colorTweenHash["onupdatetarget"] = this.gameObject;
                 colorTweenHash["oncomplete"] = "OnCompleteUpdateColor";
                 colorTweenHash["oncompletetarget"] = this.gameObject;
-                SplashScreeniTween.ValueTo(this.gameObject, colorTweenHash);
+                iTween.ValueTo(this.gameObject, colorTweenHash);
             }
             else if (state == STATE.LOADING)
             {

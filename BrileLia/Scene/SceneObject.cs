@@ -32,23 +32,23 @@ namespace BrileLia.Scene
                 {
                     // Read stores names uppercased, so lookups ignore case.
                     name = name.ToUpper();
-                    SceneObject.XMLNodeList xMLNodeList = null;
+                    SceneObject.XMLNodeList nodeList = null;
                     // Only Read sets nodes, so a file made with the constructor alone returns null
                     // here. After Read, a name with no match gives an empty list. Only direct
                     // children of mainNode are searched.
                     if (this.nodes != null)
                     {
-                        xMLNodeList = new SceneObject.XMLNodeList();
+                        nodeList = new SceneObject.XMLNodeList();
                         for (int i = 0; i < this.nodeCount; i++)
                         {
                             SceneObject.XMLNode nodeAt = this.mainNode.GetNodeAt(i);
                             if (nodeAt.Name == name)
                             {
-                                xMLNodeList.Add(nodeAt);
+                                nodeList.Add(nodeAt);
                             }
                         }
                     }
-                    return xMLNodeList;
+                    return nodeList;
                 }
             }
 
@@ -59,56 +59,56 @@ namespace BrileLia.Scene
 
             public static SceneObject.XMLFile Read(string xmlString)
             {
-                SceneObject.XMLFile xMLFile = new SceneObject.XMLFile();
+                SceneObject.XMLFile xmlFile = new SceneObject.XMLFile();
                 // This only tells the indexer that Read ran; nothing is ever added to it.
-                xMLFile.nodes = new List<SceneObject.XMLNode>();
-                List<SceneObject.XMLNode> list = new List<SceneObject.XMLNode>();
-                list.Add(xMLFile.mainNode);
+                xmlFile.nodes = new List<SceneObject.XMLNode>();
+                List<SceneObject.XMLNode> nestedNodes = new List<SceneObject.XMLNode>();
+                nestedNodes.Add(xmlFile.mainNode);
                 // The depth stack holds mainNode at depth 0 plus 100 slots. Elements nested more
                 // than 100 levels below the root index past the end and throw.
                 for (int i = 0; i < 100; i++)
                 {
-                    list.Add(null);
+                    nestedNodes.Add(null);
                 }
                 // Depth of the current element. The root element's opening tag brings this to 0
                 // and the root is never stored. Its children, at depth 1, attach to mainNode, so
                 // mainNode stands in for the root.
-                int num = -1;
+                int nestedLevel = -1;
                 SceneObject.XMLFile.TinyXmlReader tinyXmlReader = new SceneObject.XMLFile.TinyXmlReader(xmlString);
                 while (tinyXmlReader.Read())
                 {
                     if (tinyXmlReader.isOpeningTag)
                     {
-                        string text = tinyXmlReader.tagName.ToUpper();
+                        string tagName = tinyXmlReader.tagName.ToUpper();
                         // The declaration is read as an opening tag but is never closed, so it
                         // must not change the depth.
-                        if (text != "?XML")
+                        if (tagName != "?XML")
                         {
-                            num++;
+                            nestedLevel++;
                         }
                     }
-                    if (num >= 1)
+                    if (nestedLevel >= 1)
                     {
                         if (tinyXmlReader.isOpeningTag)
                         {
-                            list[num] = new SceneObject.XMLNode();
-                            list[num].Name = tinyXmlReader.tagName.ToUpper();
-                            list[num].Value = tinyXmlReader.content;
+                            nestedNodes[nestedLevel] = new SceneObject.XMLNode();
+                            nestedNodes[nestedLevel].Name = tinyXmlReader.tagName.ToUpper();
+                            nestedNodes[nestedLevel].Value = tinyXmlReader.content;
                         }
                         // A node joins its parent only when a closing tag is read, so siblings are
                         // added in closing order. The closing tag's name is not compared with the
                         // open element. A self-closing tag, such as "<a />", is its own closing tag.
                         if (!tinyXmlReader.isOpeningTag || tinyXmlReader.isSelfClosing)
                         {
-                            list[num - 1].AddNode(list[num]);
+                            nestedNodes[nestedLevel - 1].AddNode(nestedNodes[nestedLevel]);
                         }
                     }
                     if (!tinyXmlReader.isOpeningTag || tinyXmlReader.isSelfClosing)
                     {
-                        num--;
+                        nestedLevel--;
                     }
                 }
-                return xMLFile;
+                return xmlFile;
             }
 
             /// <summary>
@@ -159,23 +159,23 @@ namespace BrileLia.Scene
                         return false;
                     }
                     this.idx++;
-                    int num = this.IndexOf('>', this.idx);
-                    int num2 = this.IndexOf(' ', this.idx);
-                    if (num2 == -1 || num < num2)
+                    int tagEnd = this.IndexOf('>', this.idx);
+                    int nameEnd = this.IndexOf(' ', this.idx);
+                    if (nameEnd == -1 || tagEnd < nameEnd)
                     {
-                        num2 = num;
+                        nameEnd = tagEnd;
                     }
-                    if (num == -1)
+                    if (tagEnd == -1)
                     {
                         return false;
                     }
                     // For "<pos x=1>" the name is "pos"; for "<pos>" it runs up to '>'.
-                    this.tagName = this.xmlString.Substring(this.idx, num2 - this.idx);
+                    this.tagName = this.xmlString.Substring(this.idx, nameEnd - this.idx);
                     // "<a />" and "<a/>" open and close an element with no content.
-                    this.isSelfClosing = this.xmlString[num - 1] == '/';
+                    this.isSelfClosing = this.xmlString[tagEnd - 1] == '/';
                     this.tagName = this.tagName.TrimEnd('/');
                     // idx now sits on '>', which the content substring below skips.
-                    this.idx = num;
+                    this.idx = tagEnd;
                     if (this.tagName.StartsWith("/"))
                     {
                         this.isOpeningTag = false;
@@ -187,14 +187,14 @@ namespace BrileLia.Scene
                     }
                     if (this.isOpeningTag)
                     {
-                        int num3 = this.xmlString.IndexOf("<", this.idx);
+                        int contentEnd = this.xmlString.IndexOf("<", this.idx);
                         // An opening tag with no '<' after it ends reading, so that tag is never
                         // reported.
-                        if (num3 == -1)
+                        if (contentEnd == -1)
                         {
                             return false;
                         }
-                        this.content = this.xmlString.Substring(this.idx + 1, num3 - this.idx - 1);
+                        this.content = this.xmlString.Substring(this.idx + 1, contentEnd - this.idx - 1);
                         this.content = this.isSelfClosing ? string.Empty : this.content.Trim();
                     }
                     return true;
@@ -291,17 +291,17 @@ namespace BrileLia.Scene
                 get
                 {
                     name = name.ToUpper();
-                    SceneObject.XMLNodeList xMLNodeList = new SceneObject.XMLNodeList();
+                    SceneObject.XMLNodeList nodeList = new SceneObject.XMLNodeList();
                     for (int i = 0; i < this.nodes.Count; i++)
                     {
                         if (this.nodes[i].Name == name)
                         {
-                            xMLNodeList.Add(this.nodes[i]);
+                            nodeList.Add(this.nodes[i]);
                         }
                     }
-                    if (xMLNodeList.nodeCount > 0)
+                    if (nodeList.nodeCount > 0)
                     {
-                        return xMLNodeList;
+                        return nodeList;
                     }
                     // Returns null rather than an empty list when nothing matches, unlike
                     // XMLFile's indexer.
@@ -496,27 +496,27 @@ namespace BrileLia.Scene
 
         public static List<SceneObject> GetAllEditorObjectInAssets()
         {
-            List<SceneObject> list = SceneObject.GetAllEditorObjectInScene();
-            List<SceneObject> list2 = new List<SceneObject>();
-            Object[] array = Resources.LoadAll(string.Empty);
-            for (int i = 0; i < array.Length; i++)
+            List<SceneObject> sceneObjects = SceneObject.GetAllEditorObjectInScene();
+            List<SceneObject> assetObjects = new List<SceneObject>();
+            Object[] assets = Resources.LoadAll(string.Empty);
+            for (int i = 0; i < assets.Length; i++)
             {
                 // Assets that are not GameObjects fail the cast and are skipped by the empty
                 // catch.
                 try
                 {
-                    GameObject gameObject = (GameObject)array[i];
+                    GameObject prefab = (GameObject)assets[i];
                     
                     
-                    if (gameObject != null)
+                    if (prefab != null)
                     {
                         // Prefabs without this component give null, so the result can hold null
                         // entries; InstantiateObject skips them.
-                        SceneObject component = gameObject.GetComponent<SceneObject>();
+                        SceneObject component = prefab.GetComponent<SceneObject>();
 
-                        if (!list.Contains(component))
+                        if (!sceneObjects.Contains(component))
                         {
-                            list2.Add(component);
+                            assetObjects.Add(component);
                         }
                     }
                 }
@@ -524,7 +524,7 @@ namespace BrileLia.Scene
                 {
                 }
             }
-            return list2;
+            return assetObjects;
         }
 
         public static string GetObjectAssetPath(SceneObject obj)
@@ -602,28 +602,28 @@ namespace BrileLia.Scene
 
         private static Vector3 ParseVector3(string str)
         {
-            Vector3 zero = Vector3.zero;
+            Vector3 vector = Vector3.zero;
             // Needs at least three comma-separated numbers, with '.' decimal points. Empty parts
             // are dropped and extras ignored, e.g. "1.5,,0,-2,9" gives (1.5, 0, -2).
-            string[] array = str.Split(new string[]
+            string[] parts = str.Split(new string[]
             {
                 ","
             }, System.StringSplitOptions.RemoveEmptyEntries);
-            zero.x = float.Parse(array[0], CultureInfo.InvariantCulture);
-            zero.y = float.Parse(array[1], CultureInfo.InvariantCulture);
-            zero.z = float.Parse(array[2], CultureInfo.InvariantCulture);
-            return zero;
+            vector.x = float.Parse(parts[0], CultureInfo.InvariantCulture);
+            vector.y = float.Parse(parts[1], CultureInfo.InvariantCulture);
+            vector.z = float.Parse(parts[2], CultureInfo.InvariantCulture);
+            return vector;
         }
 
         private static SceneObject InstantiateObject(List<SceneObject> assetObjects, int id, string name, Vector3 position, Vector3 rotation, Vector3 scale, int hierarchy, int parent, string arg0, string arg1, string arg2, string arg3, string arg4, string arg5, string arg6, string arg7, string arg8, string arg9, bool useSavedScale)
         {
             SceneObject sceneObject = null;
             // The first asset with a matching id wins; later duplicates are never used.
-            foreach (SceneObject sceneObject2 in assetObjects)
+            foreach (SceneObject assetObject in assetObjects)
             {
-                if (sceneObject2 != null && sceneObject2.id == id)
+                if (assetObject != null && assetObject.id == id)
                 {
-                    sceneObject = sceneObject2;
+                    sceneObject = assetObject;
                     break;
                 }
             }
@@ -688,21 +688,18 @@ namespace BrileLia.Scene
         public string GetSaveInfo()
         {
             string text = string.Empty;
-            int num = this.id;
-            string text2 = text;
             text = string.Concat(new object[]
             {
-                text2,
+                text,
                 "    <object id=\"",
-                num,
+                this.id,
                 "\" name=\"",
                 base.gameObject.name,
                 "\" >\n"
             });
-            text2 = text;
             text = string.Concat(new object[]
             {
-                text2,
+                text,
                 "        <hierarchy id=\"",
                 this.hierarchyId,
                 "\" parent=\"",
@@ -722,10 +719,9 @@ namespace BrileLia.Scene
             text = text + "arg9=\"" + this.argument9 + "\" ";
             text += "/>\n";
             text += "        <transform ";
-            text2 = text;
             text = string.Concat(new object[]
             {
-                text2,
+                text,
                 "position=\"",
                 base.transform.position.x.ToString(CultureInfo.InvariantCulture),
                 ",",
@@ -734,10 +730,9 @@ namespace BrileLia.Scene
                 base.transform.position.z.ToString(CultureInfo.InvariantCulture),
                 "\" "
             });
-            text2 = text;
             text = string.Concat(new object[]
             {
-                text2,
+                text,
                 "rotation=\"",
                 base.transform.eulerAngles.x.ToString(CultureInfo.InvariantCulture),
                 ",",
@@ -746,10 +741,9 @@ namespace BrileLia.Scene
                 base.transform.eulerAngles.z.ToString(CultureInfo.InvariantCulture),
                 "\" "
             });
-            text2 = text;
             text = string.Concat(new object[]
             {
-                text2,
+                text,
                 "scale=\"",
                 base.transform.lossyScale.x.ToString(CultureInfo.InvariantCulture),
                 ",",

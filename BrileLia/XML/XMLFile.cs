@@ -128,24 +128,24 @@ namespace BrileLia.XML {
 					return Read();
 				}
 
-				int idx2 = IndexOf('>', idx);
+				int tagEnd = IndexOf('>', idx);
 				// A tag name ends at the first space or '>', so attributes are skipped.
-				int idx3 = IndexOf(' ', idx);
-				if (idx3 == -1 || idx2 < idx3)
-					idx3 = idx2;
+				int nameEnd = IndexOf(' ', idx);
+				if (nameEnd == -1 || tagEnd < nameEnd)
+					nameEnd = tagEnd;
 
-				if (idx2 == -1)
+				if (tagEnd == -1)
 				{
 					return false;
 				}
 
-				tagName = xmlString.Substring(idx, (idx3 - idx));
+				tagName = xmlString.Substring(idx, (nameEnd - idx));
 				// "<a/>" and "<a b=\"1\" />" open and close an element with no content.
-				isSelfClosing = xmlString[idx2 - 1] == '/';
+				isSelfClosing = xmlString[tagEnd - 1] == '/';
 				tagName = tagName.TrimEnd('/');
 				// Scanning continues from the '>', so the text after the tag is not searched
 				// again.
-				idx = idx2;
+				idx = tagEnd;
 				if (tagName.StartsWith("/"))
 				{
 					isOpeningTag = false;
@@ -158,8 +158,8 @@ namespace BrileLia.XML {
 
 				if (isOpeningTag)
 				{
-					int idx4 = xmlString.IndexOf("<", idx);
-					if (idx4 == -1)
+					int contentEnd = xmlString.IndexOf("<", idx);
+					if (contentEnd == -1)
 					{
 						return false;
 					}
@@ -167,7 +167,7 @@ namespace BrileLia.XML {
 					// Content is the trimmed text up to the next '<'. For a parent element that is
 					// only the text before its first child. Closing tags keep the previous
 					// content.
-					content = xmlString.Substring(idx+1, (idx4 - idx-1));
+					content = xmlString.Substring(idx+1, (contentEnd - idx-1));
 					content = isSelfClosing ? string.Empty : content.Trim();
 				}
 
