@@ -101,10 +101,9 @@ public class Content
     {
         try
         {
-            TextAsset asset = textAsset;
-            if (asset != null)
+            if (textAsset != null)
             {
-                string str = ByteArrayToStr(asset.bytes);
+                string str = ByteArrayToStr(textAsset.bytes);
                 // Text after "SIZE" such as "64.32" gives w = 64 and h = 32; a parse failure
                 // returns null.
                 string[] a = str.Split(new string[] {"SIZE"}, StringSplitOptions.None);
@@ -115,12 +114,10 @@ public class Content
                     {
                         int w = int.Parse(b[0]);
                         int h = int.Parse(b[1]);
-                        string data = string.Empty;
-
                         // LoadImage decodes the whole byte array and resizes the texture to the
                         // decoded image.
                         Texture2D tex = new Texture2D(w, h, TextureFormat.ARGB32, false);
-                        tex.LoadImage(asset.bytes);
+                        tex.LoadImage(textAsset.bytes);
                         return tex;
                     }
                 }
@@ -147,11 +144,9 @@ public class Content
 
             UnityEngine.Object obj = Resources.Load(path);
             if (obj != null) {
-                System.Object con = (System.Object)obj;
-
                 // Throws when the resource is not a T; the catch logs it and default(T) is
                 // returned.
-                T conv = (T)con;
+                T conv = (T)(System.Object)obj;
 
 
                 if (conv != null) {

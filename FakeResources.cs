@@ -10,11 +10,11 @@ public class FakeResources : MonoBehaviour {
 		name = nameSplitted[nameSplitted.Length-1];
 
 		// Returns null when no child has that name; Awake must have run first.
-		List<Object> array = _instance.objects;
+		List<Object> objects = _instance.objects;
 		GameObject retorno = null;
-		for(int i = 0; i < array.Count; i++){
-			if(array[i].name == name){
-				retorno = ((Transform)array[i]).gameObject;
+		for(int i = 0; i < objects.Count; i++){
+			if(objects[i].name == name){
+				retorno = ((Transform)objects[i]).gameObject;
 				GameObject go = (GameObject)Object.Instantiate(retorno);
 				go.SetActiveRecursively(true);
 				retorno = go;

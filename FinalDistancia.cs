@@ -10,10 +10,6 @@ public class FinalDistancia : MonoBehaviour {
 	
 	float elapsedTime; // tempo calculado no tween
 	float countTime; // tempo baseado nas escalas de quantidade de numero que o usuario fez
-	
-	public FinalDistancia()
-	{
-	}
 
 	void Update () {
 

@@ -3,10 +3,6 @@ using UnityEngine;
 public class FinalPapel : MonoBehaviour {
 	
 	bool stop = false;
-	
-	public FinalPapel()
-	{
-	}
 
 	void Update()
 	{

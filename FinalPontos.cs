@@ -4,10 +4,6 @@ public class FinalPontos : MonoBehaviour {
 
 	bool stop = false;
 	
-	public FinalPontos()
-	{
-	}
-	
 	void Start()
 	{
 	}

@@ -3,10 +3,6 @@ using UnityEngine;
 public class FrotaComemora : MonoBehaviour {
 
 	bool idleFinalAtivo;
-	
-	public FrotaComemora()
-	{
-	}
 
 	void Start () {
 		

@@ -50,11 +50,7 @@ public class GameUtils
     {
         get
         {
-            bool result = false;
-
-            result = true;
-            
-            return result;
+            return true;
         }
     }
 

@@ -21,10 +21,6 @@ private const int limitCharacters = 10; // maximo de caracteres
 	public SpriteText nullName;
 	int dedoID = -666;
 	bool completed = false;
-	
-	public ImputObject()
-	{
-	}
 
 
 	static ImputObject instance;
@@ -192,8 +188,6 @@ private const int limitCharacters = 10; // maximo de caracteres
 
 	bool IsMobile()
 	{
-		bool isMobilePlatform =  false;
-			isMobilePlatform = true;
-		return isMobilePlatform;
+		return true;
 	}
 }

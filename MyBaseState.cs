@@ -190,7 +190,6 @@ public class MyBaseState : State
 				// Only the first listed finger is tracked; its timer resets at touch down.
 				for(int i = 0; i < SimpleTouchManager.dedos.Count; i++){
 					posInit = posInitMove = posFinal = SimpleTouchManager.dedos[i].position;
-					Ray ray = Camera.main.ScreenPointToRay (SimpleTouchManager.dedos[i].position);				
 					dedoID = SimpleTouchManager.dedos[i].id;
 					ZeraElapsedTime(dedoID);
 					break;

@@ -190,9 +190,9 @@ public AudioSourceController runSound;
 			SoundManager.Instance().PlaySFX("High Score 04", 2.0f);
 			Invoke("TocaGritoNewRecord",0.6f);
 			
-			GameObject macaco5 = (GameObject)Instantiate(Resources.Load("Particles/NewRecord"));
+			GameObject fireWork = (GameObject)Instantiate(Resources.Load("Particles/NewRecord"));
 			
-			GUICamera.ShowAtMain(macaco5, new Vector3(gameObject.transform.position.x+10, gameObject.transform.position.y+13, gameObject.transform.position.z+50),false);
+			GUICamera.ShowAtMain(fireWork, new Vector3(gameObject.transform.position.x+10, gameObject.transform.position.y+13, gameObject.transform.position.z+50),false);
 			
 			Invoke("SecoundFireWork", 0.5f);
 			isPlaySomRecord = true;
@@ -201,9 +201,9 @@ public AudioSourceController runSound;
 	
 	private void SecoundFireWork(){
 		
-		GameObject macaco5 = (GameObject)Instantiate(Resources.Load("Particles/NewRecord"));
+		GameObject fireWork = (GameObject)Instantiate(Resources.Load("Particles/NewRecord"));
 			
-		GUICamera.ShowAtMain(macaco5, new Vector3(gameObject.transform.position.x-10, gameObject.transform.position.y+13, gameObject.transform.position.z+50),false);
+		GUICamera.ShowAtMain(fireWork, new Vector3(gameObject.transform.position.x-10, gameObject.transform.position.y+13, gameObject.transform.position.z+50),false);
 	}
 	
 	private void DestroyFireWorks(GameObject obj){

@@ -3,10 +3,6 @@ using UnityEngine;
 public class ResultadoScreen : MonoBehaviour {
 	// Use this for initialization
 	
-	public ResultadoScreen()
-	{
-	}
-	
 	
 	void Start () {
 		

@@ -12,20 +12,16 @@ public class ResultadosPontos : MonoBehaviour {
 	public GameObject submitScreen;
 	bool connected;
 	bool openPopUp;
-
-	public ResultadosPontos()
-	{
-	}
 	
-	static ResultadosPontos instace = null;
+	static ResultadosPontos instance = null;
 	public static ResultadosPontos Instance()
 	{
-		return instace;
+		return instance;
 	}
 	
 	void Awake()
 	{
-		instace = this;
+		instance = this;
 	}
 	
 	public void Start()
@@ -113,8 +109,6 @@ public class ResultadosPontos : MonoBehaviour {
 			for(int i = 0;i < SimpleTouchManager.dedos.Count;i++)
 			{
 				dedoID = SimpleTouchManager.dedos[i].id;
-				Ray ray = Camera.main.ScreenPointToRay(SimpleTouchManager.dedos[i].position);
-
 				break;
 
 			}

@@ -58,8 +58,7 @@ public class SFXAutoPlay : MonoBehaviour {
             bool isArrayOfString = (SFXAutoPlay.varData[id].varValue.GetType() == typeof(string[]));
             if (isArrayOfString)
             {
-                string[] array = (string[])SFXAutoPlay.varData[id].varValue;
-                autoPlay.soundToPlay = array;
+                autoPlay.soundToPlay = (string[])SFXAutoPlay.varData[id].varValue;
             }
             else
             {

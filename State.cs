@@ -7,11 +7,6 @@ public class State
 {
     protected FiniteStateMachine fsm;
     
-
-	public State()
-	{
-
-	}
     
     /// <summary>
     /// Chama quando entra no estado

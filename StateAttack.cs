@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class StateAttack : MyBaseState
 {
-	/// <summary>
-	/// Also the forward speed multiplier in FixedUpdate.
-	/// </summary>
 	const float MIN_DISTANCE_TO_DIRECTLY_ATTACK = 50f;
 	const float MIN_DISTANCE_TO_TAKE = 10f;
 	Personagem personagem;
@@ -12,9 +9,6 @@ public class StateAttack : MyBaseState
 	float elapsedTime = 0;
 	GameObject[] papelCollider;
 	AudioSourceController sound;
-	public StateAttack()
-	{
-	}
 
 	public override void EnterState(FiniteStateMachine fsm)
 	{
@@ -173,7 +167,7 @@ public class StateAttack : MyBaseState
         base.FixedUpdate();
 
         // Forward speed is velocidade times 50 per second while attacking.
-        personagem.transform.Translate(new Vector3(0, 0, personagem.velocidade * Time.fixedDeltaTime * MIN_DISTANCE_TO_DIRECTLY_ATTACK));
+        personagem.transform.Translate(new Vector3(0, 0, personagem.velocidade * Time.fixedDeltaTime * 50));
         float x = Mathf.Lerp(personagem.transform.localPosition.x, personagem.wantPos, Time.fixedDeltaTime * personagem.velocidadeTroca);
         personagem.transform.localPosition = new Vector3(x, personagem.transform.localPosition.y, personagem.transform.localPosition.z);
     }

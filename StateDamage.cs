@@ -54,8 +54,7 @@ public class StateDamage : MyBaseState
         AtivaEDeletaParticle();
         SoundManager.Instance().PlaySFX("Hit");
 
-        GameObject particleMorte = null;
-        particleMorte = FakeResources.Instantiate(isAgua ? "Particles/MorteAgua" : "Particles/Morte");
+        GameObject particleMorte = FakeResources.Instantiate(isAgua ? "Particles/MorteAgua" : "Particles/Morte");
 
         // Placed at a random viewport point, x in 0.4 to 0.6 and y in 0.35 to 0.65, on the GUI
         // camera layer.
@@ -87,9 +86,9 @@ public class StateDamage : MyBaseState
 
         // If the character is still 3 or more units from its target lane, the collider is turned
         // off until it falls below height 216.
-        bool nao = Mathf.Abs(personagem.wantPos - personagem.transform.localPosition.x) < 3;
+        bool pertoDaPista = Mathf.Abs(personagem.wantPos - personagem.transform.localPosition.x) < 3;
 
-        if ( !nao )
+        if ( !pertoDaPista )
             personagem.collider.enabled = false;
 	}
 	

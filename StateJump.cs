@@ -17,11 +17,6 @@ public class StateJump : MyBaseState {
 
     private Vector3 personagemPosition;
 
-    public StateJump () {
-
-		
-	}
-
     private void DeletaParticulaFumaca()
     {
         Transform fumaca = personagem.gameObject.transform.Find("Fumaca");
@@ -65,7 +60,6 @@ public class StateJump : MyBaseState {
 		personagem.desaceleracaoGravidade = 0.50f;
 		personagem.velocidadeQueda = 6 ;
         contador = 0;
-        personagemPosition = new Vector3(0, 0, 0);
         personagemPosition = personagem.transform.position;
         Hashtable h = new Hashtable();
         // The impulse is tweened from personagem.impulso down to 0 over velImpulso seconds through

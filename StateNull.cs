@@ -3,7 +3,4 @@
 /// </summary>
 public class StateNull : State
 {
-    public StateNull()
-    {
-    }
 }

@@ -11,10 +11,6 @@ public class StateRun : MyBaseState
 
     private int trocaDist = 1200;
 
-    public StateRun()
-    {
-    }
-
     public override void EnterState(FiniteStateMachine fsm)
     {
         base.EnterState(fsm);
