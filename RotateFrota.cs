@@ -51,8 +51,7 @@ public class RotateFrota : EventListener {
 						// into its pixel version: 0 becomes 6666 and 3 becomes 3000.
 						if(countRotation == 5 && Valoresoutfit.Instance().VerificaAbilitado(Save.Instance().GetIDMaterial())) {
 					
-							int 
-							newID = MaterialsForChange.Instance().idMaterial == 0 ? 6666 : MaterialsForChange.Instance().idMaterial*1000;
+							int newID = MaterialsForChange.Instance().idMaterial == 0 ? 6666 : MaterialsForChange.Instance().idMaterial*1000;
 							MaterialsForChange.Instance().SetMaterialByID(newID);
 							DispatchEvent(new ReloadEvent(TROCAPORPIXEL));
 						}

@@ -241,7 +241,7 @@ public class SoundManager : MonoBehaviour
 	#region PLAY SFX
 	public AudioSourceController PlaySFX(string audio, float volume, bool loop, GameObject target, float soundRange)
 	{
-		AudioSourceController controller = null;;
+		AudioSourceController controller = null;
 		// Passing null or the manager itself takes a free pooled channel; any other object gets
 		// its own controller, reused on later calls.
 		if(target == null || this.gameObject == target)
